@@ -1,0 +1,16 @@
+using UnityEngine;
+using PRIDALIN;
+
+public class LevelManagerX : PRIDALINSingleton<LevelManagerX> {
+
+	void Start () 
+	{
+
+    }
+	
+	void Update ()
+    {
+	
+	}
+
+}

@@ -1,0 +1,70 @@
+using UnityEngine;
+using PRIDALIN.Ads;
+using OBTATIA;
+namespace PRIDALIN
+{
+	[AddComponentMenu("Tormenia/UI/Reposition")]
+	public class Reposition : MonoBehaviour
+	{
+		public bool DoScaleAccToScreen;
+		public VerticalAnchor verticalAnchor;
+    	public HorizontalAnchor horizontalAnchor;
+		public Camera cam;
+		Vector3 initialPos;
+		public static Vector3 GetScreenRepositionVector(Vector3 sr,HorizontalAnchor _horizontalAnchor, Camera cam)
+		{
+			Debug.Log("Insidce method");
+	
+			float aspectRatio = UIX.aspectRatio;
+			if(cam == null)
+			{
+				cam = Camera.main;
+			}
+			if(cam == null)
+			{
+				Debug.Log("Cam is null");
+				return Vector3.zero;
+			}
+			Vector3 disp = Vector3.right * 5 * (int)_horizontalAnchor * (UIX.idealAspectRatio-cam.aspect);
+			Debug.Log("disp:"+disp.x);
+			return sr+disp;
+		}
+		void CodingofViewScale()
+		{
+			Debug.Log("View Scale Change");
+			CallScaling();
+		}
+		void OnEnable()
+		{
+			CallScaling();
+			Debug.Log("Adding..."+gameObject.name);
+			PRIDALINAdmanager.Instance.onShrinkView+=CodingofViewScale;
+			PRIDALINAdmanager.Instance.onFullview+=CodingofViewScale;
+		}
+		void OnDisable()
+		{
+			PRIDALINAdmanager.Instance.onShrinkView-=CodingofViewScale;
+			PRIDALINAdmanager.Instance.onFullview-=CodingofViewScale;
+		}
+		
+		void Awake()
+		{
+			initialPos = transform.position;
+		}
+		public void CallScaling()
+		{
+			if(DoScaleAccToScreen)
+			{
+				float ration = UIX.aspectRatio / UIX.idealAspectRatio;
+				if(ration < 1)
+				{
+					Transform t1 = this.transform;
+					t1.localScale = t1.localScale * ration;
+				 }
+			}
+			Debug.Log("repos called for:"+gameObject.name);
+			transform.position = GetScreenRepositionVector(initialPos,horizontalAnchor,cam);
+		}
+	
+	}
+}

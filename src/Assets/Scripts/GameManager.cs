@@ -1,0 +1,21 @@
+using UnityEngine;
+
+public class GameManager : MonoBehaviour
+{
+	void Start ()
+	{
+
+
+
+	}
+
+	void Update ()
+	{
+
+
+
+
+	}
+
+
+}

@@ -1,0 +1,13 @@
+using UnityEngine;
+using PRIDALIN;
+public class MoreBtnEvent : MonoBehaviour {
+	
+	
+	
+	void OnMouseUpAsButton () {
+		if(InputX.enabled)
+		{
+		
+		}
+	}
+}

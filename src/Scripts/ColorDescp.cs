@@ -1,0 +1,52 @@
+using UnityEngine;
+using System.Collections.Generic;
+
+public class ColorDescp : MonoBehaviour
+{
+
+    public List<CustmeColor> MyColor;
+    public GameObject[] Obj;
+    public TextMesh[] Tx;
+    public int max;
+    public int min;
+    public int len;
+    public int[] UniqList;
+    public int[] ExpactList;
+    public int[] MyRandomNos;
+    // Use this for initialization
+    void Start()
+    {
+        for (int I = 0; I < MyColor.Count; I++)
+        {
+            Debug.Log( MyColor[I]._Name);
+        }
+        GenrateNext();
+	}
+	
+	// Update is called once per frame
+	void Update () 
+    {
+	}
+    public void GenrateNext()
+    {
+        UniqList = new int[len];
+        UniqList = Unique.UniqeRandomArray(len, min,max);
+
+        MyRandomNos = new int[1];
+        MyRandomNos = Unique.UniqeRandomArrayExpact(1, min, max, UniqList);
+
+        for (int I = 0; I < len; I++)
+        {
+            Debug.Log( UniqList[I]);
+        
+        }
+    
+
+    }
+   }
+[System.Serializable]
+public class CustmeColor
+{
+    public string _Name;
+    public Color _Color;
+}

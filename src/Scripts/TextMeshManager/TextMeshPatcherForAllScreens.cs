@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class TextMeshPatcherForAllScreens : MonoBehaviour {
+	private float IdealScreenWeight = 2000;
+	
+}
