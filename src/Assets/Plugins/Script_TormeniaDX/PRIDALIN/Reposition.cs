@@ -7,11 +7,11 @@ namespace PRIDALIN
 	public class Reposition : MonoBehaviour
 	{
 		public bool DoScaleAccToScreen;
-		public VerticalAnchor verticalAnchor;
-    	public HorizontalAnchor horizontalAnchor;
+		public ButtonDX.VerticalAnchor verticalAnchor;
+    	public ButtonDX.HorizontalAnchor horizontalAnchor;
 		public Camera cam;
 		Vector3 initialPos;
-		public static Vector3 GetScreenRepositionVector(Vector3 sr,HorizontalAnchor _horizontalAnchor, Camera cam)
+		public static Vector3 GetScreenRepositionVector(Vector3 sr,ButtonDX.HorizontalAnchor _horizontalAnchor, Camera cam)
 		{
 			Debug.Log("Insidce method");
 	

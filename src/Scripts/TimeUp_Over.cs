@@ -1,0 +1,31 @@
+using UnityEngine;
+
+/// <summary>
+/// The complete screen of each game: the title and the two scores.
+/// </summary>
+public class TimeUp_Over : MonoBehaviour
+{
+	public static TimeUp_Over Instance;
+	public GameObject CompleteScreen;
+	public TextMesh TitleText;
+	public TextMesh CorrectText;
+	public TextMesh IncorrectText;
+
+	void Awake()
+	{
+		Instance = this;
+	}
+
+	public void ShowComplateScreen(int correct, int incorrect, string game)
+	{
+		CompleteScreen.SetActive(true);
+		TitleText.text = game;
+		CorrectText.text = correct.ToString();
+		IncorrectText.text = incorrect.ToString();
+	}
+
+	public void HideComplateScreen()
+	{
+		CompleteScreen.SetActive(false);
+	}
+}
