@@ -1,14 +1,21 @@
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
 public class OperationsTest
 {
-	// The sign that makes "a ? b = c" true, first of + - * / as the game never makes two fit but 2 + 2
-	public static int RightSign(OperationManger game)
+	// The signs (0 to 3 for + - * /) that make the equation "a ? b = c" on the board true
+	static int[] Fitting(OperationManger game)
 	{
 		int a = int.Parse(game.digit1.text), b = int.Parse(game.digit2.text), c = int.Parse(game.answer.text);
-		int[] results = { a + b, a - b, a * b, a / b };
-		return System.Array.IndexOf(results, c);
+		int[] results = { a + b, a - b, a * b, a % b == 0 ? a / b : int.MinValue };
+		return Enumerable.Range(0, 4).Where(i => results[i] == c).ToArray();
+	}
+
+	// The right sign: the first that fits (only 2 + 2 = 4 fits two, and takes +)
+	public static int RightSign(OperationManger game)
+	{
+		return Fitting(game)[0];
 	}
 
 	[Fact]
@@ -35,5 +42,21 @@ public class OperationsTest
 		Assert.Equal("1", Scene.TimeUp.CorrectText.text);
 		Assert.Equal("1", Scene.TimeUp.IncorrectText.text);
 		Assert.False(game.playArea.activeSelf);
+	}
+
+	// No equation fits two signs but 2 + 2 = 4 (10 ? 1 = 10 or 4 ? 2 = 2 would be scored wrong for one of them)
+	[Fact]
+	public void EveryEquationFitsOneSign()
+	{
+		OperationManger game = Scene.Operations();
+		Host.Click(GameObject.Find("Play"));
+		Host.Run(1.2f);
+		for (int i = 0; i < 500; i++)
+		{
+			string equation = game.digit1.text + " ? " + game.digit2.text + " = " + game.answer.text;
+			Assert.True(Fitting(game).Length == 1 || equation == "2 ? 2 = 4", equation);
+			Host.Click(game.buttons[RightSign(game)].gameObject);
+		}
+		Assert.Equal("500", game.correctScoreMesh.text);
 	}
 }

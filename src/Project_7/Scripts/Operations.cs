@@ -226,7 +226,7 @@ public class OperationManger : MonoBehaviour
 		}
 		if(currentSign == "/")
 		{
-			if(b == 1)
+			if(b == 1 || a == 1)
 			{
 				a = a*2;
 				b = 2;
@@ -239,12 +239,12 @@ public class OperationManger : MonoBehaviour
 				a =b ;
 				b = temp;
 			  }
-			  if(a == 2*b)
-				a = a*3;
 			}
 
 			int rem = a%b;
 			a = a -rem;
+			if(a == 2*b)
+				a = a*3;
 		}
 
 
