@@ -36,10 +36,10 @@ public class Unique {
 			No = Rn.Next(Min, Max);
 			for (int i = f; i >= 0; i--)
 			{
-				if (NewArray[i] == No && CheckInVal(No, listval))
+				if ((NewArray[i] == No && i < f) || !CheckInVal(No, listval))
 				{
 					No = Rn.Next(Min, Max);
-					i = f;
+					i = f + 1;
 				}
 			}
 			NewArray[f] = No;

@@ -46,6 +46,7 @@ namespace OBTATIA
 			{
 				listenerList.Add(t);
 			}
+			Instance.Listener = t;
 		 }
 		 
 		void Update()
