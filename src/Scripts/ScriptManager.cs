@@ -73,6 +73,7 @@ public class ScriptManager : MonoBehaviour
         OriginUmbrellPos = Umabrela.position;
         screenWidth = Screen.width;
         screenWidthHalf = Screen.width / 2;
+        Create();
 
     }
 
