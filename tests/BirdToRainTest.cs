@@ -143,6 +143,17 @@ public class BirdToRainTest
 		Host.Click(Word(g, true));
 		Scored(g.incorscoretxt, "1", Scene.Sound.Fx_AudioSource, g.wrongSound);
 		Over("color of deception", "12");
+		// Replay starts again with two tiles, judged as two
+		Host.Click(GameObject.Find("Replay"));
+		Host.Run(1);
+		Host.Click(GameObject.Find("Play"));
+		for (int i = 1; i <= 3; i++)
+		{
+			Host.Run(1.1f);
+			Host.Click(Word(g, false));
+			Assert.Equal(i.ToString(), g.corscoretxt.text);
+		}
+		Assert.Equal(0, g._down.transform.localScale.x);
 	}
 
 	static TapTheColor TapColour()

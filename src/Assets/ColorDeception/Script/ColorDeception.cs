@@ -281,6 +281,7 @@ public class ColorDeception : MonoBehaviour
 
 		timerval.transform.localScale = timerscale;
 		isTimerLess6 = false;
+		_isThree = false;
 		timer = completiontime;
 		left.transform.localScale = Vector3.zero;
 		right.transform.localScale = Vector3.zero;
