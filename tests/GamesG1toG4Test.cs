@@ -6,30 +6,6 @@ using Xunit;
 // G1 to G4 played through their scenes: Matching, Concentration, Higher or lower, Addition link
 public class GamesG1toG4Test
 {
-	// What every game's scene holds, set on the manager's fields of these names: the help screen with Play,
-	// the black background, the play area, the score board with the timer and the two scores (named here)
-	static GameObject Frame(MonoBehaviour game, string right, string wrong)
-	{
-		void Set(string field, object value) => game.GetType().GetField(field).SetValue(game, value);
-		GameObject help = Scene.Obj("HelpScreen"), area = Scene.Obj("PlayArea"), board = Scene.Obj("ScoreBoard");
-		Set("helpScreen", help.transform);
-		Set("helpScreenTarget", Scene.Obj("HelpTarget", null, 0, 12).transform);
-		Set("playCollider", Scene.Button("Play", help, 0, -3, game, "StartGame").GetComponent<BoxCollider>());
-		Set("blackBg", Scene.Obj("BlackBg"));
-		Set("playArea", area);
-		Set("scoreBoard", board);
-		Set(right, Scene.Text("Correct", board));
-		Set(wrong, Scene.Text("Incorrect", board));
-		Set("startTimer", Scene.Obj("Timer", board).transform);
-		Transform end = Scene.Obj("TimerEnd", board).transform;
-		end.localScale = Vector3.one * 1.2f;
-		Set("endTimer", end);
-		Set("timerDigit", Scene.Text("TimerDigit", board));
-		area.SetActive(false);
-		board.SetActive(false);
-		return area;
-	}
-
 	static void Play()
 	{
 		Host.Click(GameObject.Find("Play"));
@@ -50,7 +26,7 @@ public class GamesG1toG4Test
 	{
 		Scene.New();
 		MatchingManager game = Scene.Add<MatchingManager>(Scene.Obj("MatchingManager"));
-		GameObject area = Frame(game, "correctScoreMesh", "incorrectScoreMesh");
+		GameObject area = Scene.Frame(game);
 		game.options = new TextMesh[6];
 		game.optionTrans = new Transform[6];
 		game.allCollider = new BoxCollider[6];
@@ -103,7 +79,7 @@ public class GamesG1toG4Test
 		Scene.New();
 		GameObject memorize = Scene.Quad("Memorize", null, 0, -3.5f);
 		concentrationManger game = Scene.Add<concentrationManger>(memorize);
-		GameObject area = Frame(game, "correctScore", "incorrectScore");
+		GameObject area = Scene.Frame(game, "correctScore", "incorrectScore");
 		game.memorizeButtonCollider = memorize.GetComponent<BoxCollider>();
 		game.memorizeBack = memorize.GetComponent<MeshRenderer>();
 		game.memorizeText = Scene.Text("Text", memorize).GetComponent<MeshRenderer>();
@@ -160,7 +136,7 @@ public class GamesG1toG4Test
 		GameObject swipe = Scene.Obj("SwipeArea");
 		Scene.Add<BoxCollider>(swipe).size = new Vector3(4, 6, 1);
 		CheckUpDown game = Scene.Add<CheckUpDown>(swipe);
-		GameObject area = Frame(game, "correctScore", "incorrectScore");
+		GameObject area = Scene.Frame(game, "correctScore", "incorrectScore");
 		game.startNoPos = Scene.Obj("Start", area, 0, -7).transform;
 		game.endNoPos = Scene.Obj("End", area).transform;
 		game.upNoPos = Scene.Obj("Up", area, 0, 7).transform;
@@ -215,7 +191,7 @@ public class GamesG1toG4Test
 	{
 		Scene.New();
 		SwipeOnDigit game = Scene.Add<SwipeOnDigit>(Scene.Obj("SwipeOnDigit"));
-		GameObject area = Frame(game, "correctScoreMesh", "incorrectScoreMesh");
+		GameObject area = Scene.Frame(game);
 		game.quads = new GameObject[25];
 		game.digitMeshes = new TextMesh[25];
 		for (int i = 0; i < 25; i++)

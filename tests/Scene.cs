@@ -115,27 +115,37 @@ public static class Scene
 		return b;
 	}
 
+	// What most games' scenes hold, set on the manager's fields of these names: the help screen with Play,
+	// the black background, the play area, the score board with the timer and the two scores (named here)
+	public static GameObject Frame(MonoBehaviour game, string right = "correctScoreMesh", string wrong = "incorrectScoreMesh")
+	{
+		void Set(string field, object value) => game.GetType().GetField(field).SetValue(game, value);
+		GameObject help = Obj("HelpScreen"), area = Obj("PlayArea"), board = Obj("ScoreBoard");
+		Set("helpScreen", help.transform);
+		Set("helpScreenTarget", Obj("HelpTarget", null, 0, 12).transform);
+		Set("playCollider", Button("Play", help, 0, -3, game, "StartGame").GetComponent<BoxCollider>());
+		Set("blackBg", Obj("BlackBg"));
+		Set("playArea", area);
+		Set("scoreBoard", board);
+		Set(right, Text("Correct", board));
+		Set(wrong, Text("Incorrect", board));
+		Set("startTimer", Obj("Timer", board).transform);
+		Transform end = Obj("TimerEnd", board).transform;
+		end.localScale = Vector3.one * 1.2f;
+		Set("endTimer", end);
+		Set("timerDigit", Text("TimerDigit", board));
+		area.SetActive(false);
+		board.SetActive(false);
+		return area;
+	}
+
 	// The Operations scene (OperationManger): Play, the four sign buttons (+ - * /), Replay and Next
 	public static OperationManger Operations()
 	{
 		New();
 		OperationManger game = Add<OperationManger>(Obj("OperationManger"));
-		game.helpScreen = Obj("HelpScreen").transform;
-		game.helpScreenTarget = Obj("HelpTarget", null, 0, 12).transform;
-		ButtonDX play = Button("Play", game.helpScreen.gameObject, 0, -3, game, "StartGame");
-		game.playCollider = play.GetComponent<BoxCollider>();
-		game.blackBg = Obj("BlackBg");
-		game.playArea = Obj("PlayArea");
-		game.playArea.SetActive(false);
-		game.scoreBoard = Obj("ScoreBoard");
-		game.scoreBoard.SetActive(false);
-		game.correctScoreMesh = Text("Correct", game.scoreBoard);
-		game.incorrectScoreMesh = Text("Incorrect", game.scoreBoard);
-		game.startTimer = Obj("Timer", game.scoreBoard).transform;
-		game.endTimer = Obj("TimerEnd", game.scoreBoard).transform;
-		game.endTimer.localScale = Vector3.one * 1.2f;
-		game.timerDigit = Text("TimerDigit", game.scoreBoard);
-		game.equation = Obj("Equation", game.playArea);
+		GameObject area = Frame(game);
+		game.equation = Obj("Equation", area);
 		game.digit1 = Text("Digit1", game.equation);
 		game.digit2 = Text("Digit2", game.equation);
 		game.answer = Text("Answer", game.equation);
@@ -144,7 +154,7 @@ public static class Scene
 		string[] signs = { "Plus", "Minus", "Multiply", "Divide" };
 		game.buttons = new Transform[4];
 		for (int i = 0; i < 4; i++)
-			game.buttons[i] = Button(signs[i], game.playArea, -1.5f + i, -2, game, "CheckSign", i).transform;
+			game.buttons[i] = Button(signs[i], area, -1.5f + i, -2, game, "CheckSign", i).transform;
 		game.SFX_Correct = Clip("correct");
 		game.SFX_Incorrect = Clip("incorrect");
 		game.SFX_PlayButton = Clip("play");

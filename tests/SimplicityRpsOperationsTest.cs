@@ -5,28 +5,6 @@ using Xunit;
 // G5 Simplicity and G6 Reverse RPS, each played through its own scene
 public class SimplicityRpsTest
 {
-	// What both scenes share: help screen with Play, score board with its timer, play area
-	static T Shell<T>(string name) where T : MonoBehaviour
-	{
-		Scene.New();
-		T game = Scene.Add<T>(Scene.Obj(name));
-		dynamic g = game;
-		g.helpScreen = Scene.Obj("HelpScreen").transform;
-		g.helpScreenTarget = Scene.Obj("HelpTarget", null, 0, 12).transform;
-		g.playCollider = Scene.Button("Play", g.helpScreen.gameObject, 0, -3, game, "StartGame").GetComponent<BoxCollider>();
-		g.blackBg = Scene.Obj("BlackBg");
-		g.playArea = Scene.Obj("PlayArea");
-		g.playArea.SetActive(false);
-		g.scoreBoard = Scene.Obj("ScoreBoard");
-		g.scoreBoard.SetActive(false);
-		g.correctScoreMesh = Scene.Text("Correct", g.scoreBoard);
-		g.incorrectScoreMesh = Scene.Text("Incorrect", g.scoreBoard);
-		g.startTimer = Scene.Obj("Timer", g.scoreBoard).transform;
-		g.endTimer = Scene.Obj("TimerEnd", g.scoreBoard).transform;
-		g.timerDigit = Scene.Text("TimerDigit", g.scoreBoard);
-		return game;
-	}
-
 	// An answer button: collider and script, child 0 its picture, then its text
 	static Transform Option<T>(string name, GameObject parent, float x, float y) where T : Component
 	{
@@ -40,8 +18,9 @@ public class SimplicityRpsTest
 
 	public static GenerateEquation Simplicity()
 	{
-		GenerateEquation game = Shell<GenerateEquation>("GenerateEquation");
-		GameObject area = game.playArea;
+		Scene.New();
+		GenerateEquation game = Scene.Add<GenerateEquation>(Scene.Obj("GenerateEquation"));
+		GameObject area = Scene.Frame(game);
 		game.equations = new[] { Scene.Obj("Equation1", area), Scene.Obj("Equation2", area) };
 		TextMesh T(string n, int e) => Scene.Text(n, game.equations[e]);
 		game.equation1Digit1 = T("D1", 0); game.equation1Sign = T("S", 0); game.equation1Digit2 = T("D2", 0);
@@ -64,8 +43,9 @@ public class SimplicityRpsTest
 
 	public static RPSManger Rps()
 	{
-		RPSManger game = Shell<RPSManger>("RPSManger");
-		GameObject area = game.playArea;
+		Scene.New();
+		RPSManger game = Scene.Add<RPSManger>(Scene.Obj("RPSManger"));
+		GameObject area = Scene.Frame(game);
 		game.images = new[] { Scene.Texture("rock"), Scene.Texture("paper"), Scene.Texture("scissor") };
 		game.backRenderer = Scene.Picture("Back", area, 0, 2, 1).GetComponent<Renderer>();
 		game.randomImage = Scene.Picture("Image", area, 0, 2).transform;
