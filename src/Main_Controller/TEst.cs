@@ -105,6 +105,7 @@ public class TEst : MonoBehaviour
 	public void BtnMemorized()
 	{
 		totalTrainReached = 0;
+		data1.Reset();
 		LevelDesignX.Instance.onConnectedAllPaths = new LevelDesignX.OnConnectedAllPaths(AllPathsConnected);
 		LoadLevelData(rndlvl);
 		data1.bombObj.GetComponent<Renderer>().enabled = false;

@@ -160,6 +160,7 @@ public class LevelDesignX : PRIDALINSingleton<LevelDesignX>
 		GridX starMidleGrid = GridManagerX.Instance.Find(x, y);
 
 		data.starMidleGrid = starMidleGrid;
+		data.MiddleStarObj.SetActive(true);
 		starMidleGrid.SetUserID(data.GetHashID());
 		data.MiddleStarObj.transform.position = starMidleGrid.GridCell.transform.position - Vector3.forward;
 		ScreenX.PixelPerfectQuad(data.MiddleStarObj.transform, 1f);
