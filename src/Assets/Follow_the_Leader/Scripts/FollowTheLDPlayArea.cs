@@ -229,7 +229,7 @@ public class FollowTheLDPlayArea : MonoBehaviour
 		{
 			Quads [RandomNos[i]].transform.localScale = Vector3.zero;
 		}
-		string name =(!ISUNFOLLOW)?"Follow the leader" :"Unollow the leader";
+		string name =(!ISUNFOLLOW)?"Follow the leader" :"Unfollow the leader";
 		TimeUp_Over.Instance.ShowComplateScreen (RightAns, WrongAns, name.TranslateIfAvailable());
 		yield return new WaitForSeconds (1);
 		PlayArea.SetActive (false);
