@@ -1,7 +1,8 @@
 using UnityEngine;
 
 /// <summary>
-/// The complete screen of each game: the title and the two scores.
+/// The complete screen of each game: the title and the two scores. Its buttons take input again,
+/// which the games turn off when their time is up.
 /// </summary>
 public class TimeUp_Over : MonoBehaviour
 {
@@ -19,6 +20,7 @@ public class TimeUp_Over : MonoBehaviour
 	public void ShowComplateScreen(int correct, int incorrect, string game)
 	{
 		CompleteScreen.SetActive(true);
+		PRIDALIN.InputX.enabled = true;
 		TitleText.text = game;
 		CorrectText.text = correct.ToString();
 		IncorrectText.text = incorrect.ToString();
