@@ -105,6 +105,7 @@ public class TilesAndMirrorsTest
 		game.PlayButton = Scene.Clip("play");
 		game.OtherButton = Scene.Clip("other");
 		game.Popup = Scene.Clip("popup");
+		Scene.CompleteButtons(game, "RetryGame", "NextGame");
 		Scene.Start();
 		return game;
 	}
@@ -132,6 +133,9 @@ public class TilesAndMirrorsTest
 		Assert.Same(game.WrongSound, Scene.Sound.Fx_AudioSource.clip);
 		Host.Run(60);
 		Over(game.TimerText, title, "1", "1");
+		// the game turned input off at the end: the complete screen's buttons still answer
+		Host.Click(GameObject.Find("Replay"));
+		Assert.False(Scene.TimeUp.CompleteScreen.activeSelf);
 	}
 
 	static TouchTheNumber TouchNumber()
@@ -386,6 +390,7 @@ public class TilesAndMirrorsTest
 		game.PlayButton = Scene.Clip("play");
 		game.OtherButton = Scene.Clip("other");
 		game.Popup = Scene.Clip("popup");
+		Scene.CompleteButtons(game, "RetryGame", "Next");
 		Scene.Start();
 		return game;
 	}
@@ -423,5 +428,10 @@ public class TilesAndMirrorsTest
 		}
 		Host.Run(60);
 		Over(game.TimerText, "Reflection", "1", "1");
+		// Escape asks for the level before, Next for the one after (not the menu's, 2)
+		Host.TapKey(KeyCode.Escape);
+		Assert.Equal(0, Application.loadedLevel);
+		Host.Click(GameObject.Find("Next"));
+		Assert.Equal(1, Application.loadedLevel);
 	}
 }

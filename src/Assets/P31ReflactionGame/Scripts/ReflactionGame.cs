@@ -235,12 +235,12 @@ public class ReflactionGame : MonoBehaviour
 	public void Menu()
 	{
 		SoundManager._Instance.PlayExtraForceWithForce (OtherButton);
-		Application.LoadLevel (Application.loadedLevel + 1);
+		Application.LoadLevel (2);
 	}
 	public void Next()
 	{
 		SoundManager._Instance.PlayExtraForceWithForce (OtherButton);
-		Application.LoadLevel (2);
+		Application.LoadLevel (Application.loadedLevel + 1);
 	}
 	public void DrawLine()
 	{
