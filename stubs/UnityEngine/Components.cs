@@ -18,7 +18,7 @@ namespace UnityEngine
 		public virtual int height { get; set; }
 	}
 
-	public enum TextureFormat { Alpha8 = 1, RGB24 = 3, RGBA32 = 4, ARGB32 = 5 }
+	public enum TextureFormat { RGB24 = 3 }
 
 	public class Texture2D : Texture
 	{
@@ -50,7 +50,6 @@ namespace UnityEngine
 			floats = new Dictionary<string, float>(source.floats);
 		}
 		public void SetFloat(string property, float value) { floats[property] = value; }
-		public float GetFloat(string property) { float v; return floats.TryGetValue(property, out v) ? v : 0; }
 	}
 
 	public class Renderer : Component
@@ -117,15 +116,12 @@ namespace UnityEngine
 			if (index >= points.Length) Array.Resize(ref points, index + 1);
 			points[index] = position;
 		}
-		public void SetVertexCount(int count) { Array.Resize(ref points, count); }
-		public void SetWidth(float start, float end) { }
 	}
 
 	public class ParticleSystem : Component
 	{
 		public bool isPlaying;
 		public void Play() { isPlaying = true; }
-		public void Stop() { isPlaying = false; }
 	}
 
 	public static class GL
@@ -138,7 +134,6 @@ namespace UnityEngine
 	public class Camera : Behaviour
 	{
 		public float orthographicSize = 5;
-		public bool orthographic = true;
 		public float depth;
 		public float nearClipPlane = 0.3f, farClipPlane = 1000;
 		public RenderTexture targetTexture;
@@ -204,7 +199,7 @@ namespace UnityEngine
 	{
 		public AudioClip clip;
 		public float volume = 1;
-		public bool loop, mute, playOnAwake;
+		public bool loop;
 		public AudioClip lastOneShot;
 		public int plays;
 		double playingUntil = -1;

@@ -54,7 +54,6 @@ namespace UnityEngine
 			scripts.RemoveAll(m => m.destroyed && known.Remove(m));
 			foreach (MonoBehaviour m in scripts) m.coroutines.RemoveAll(c => c.done);
 			Input.down = Input.up = false;
-			Input.keysDown.Clear();
 			Input.keysUp.Clear();
 		}
 		public static void Frames(int n)
@@ -215,10 +214,6 @@ namespace UnityEngine
 		}
 		public static void TapKey(KeyCode key)
 		{
-			Input.keys.Add(key);
-			Input.keysDown.Add(key);
-			Frame();
-			Input.keys.Remove(key);
 			Input.keysUp.Add(key);
 			Frame();
 		}
@@ -245,8 +240,6 @@ namespace UnityEngine
 			Time.frameCount = 0;
 			Input.mouse = Vector3.zero;
 			Input.held = Input.down = Input.up = false;
-			Input.keys.Clear();
-			Input.keysDown.Clear();
 			Input.keysUp.Clear();
 			Input.touchList = new Touch[0];
 			PlayerPrefs.values.Clear();

@@ -9,8 +9,8 @@ using N = System.Numerics;
 
 namespace UnityEngine
 {
-	public enum HideFlags { None = 0, HideInHierarchy = 1, HideInInspector = 2, DontSave = 52, NotEditable = 8 }
-	public enum PrimitiveType { Sphere, Capsule, Cylinder, Cube, Plane, Quad }
+	public enum HideFlags { None = 0, HideInHierarchy = 1, HideInInspector = 2, NotEditable = 8 }
+	public enum PrimitiveType { Cube = 3 }
 
 	[AttributeUsage(AttributeTargets.Field)] public class SerializeField : Attribute { }
 	public class HideInInspector : Attribute { }
@@ -42,7 +42,6 @@ namespace UnityEngine
 			else if (o is Component) ((Component)o).gameObject.RemoveComponent((Component)o);
 			else o.destroyed = true;
 		}
-		public static void Destroy(Object o, float t) { Destroy(o); }
 		public static void DontDestroyOnLoad(Object o) { }
 		public static Object Instantiate(Object original)
 		{
@@ -53,7 +52,6 @@ namespace UnityEngine
 			copy.Activate();
 			return copy;
 		}
-		public static T Instantiate<T>(T original) where T : Object { return (T)Instantiate((Object)original); }
 		public static Object FindObjectOfType(Type type)
 		{
 			foreach (GameObject g in GameObject.all.ToArray())
@@ -62,7 +60,6 @@ namespace UnityEngine
 						if (type.IsInstanceOfType(c)) return c;
 			return null;
 		}
-		public static T FindObjectOfType<T>() where T : Object { return (T)FindObjectOfType(typeof(T)); }
 	}
 
 	public class GameObject : Object
@@ -71,7 +68,6 @@ namespace UnityEngine
 		internal List<Component> components = new List<Component>();
 		bool m_active = true;
 		public int layer;
-		public string tag = "Untagged";
 
 		public GameObject() : this("New Game Object") { }
 		public GameObject(string name)
@@ -191,7 +187,6 @@ namespace UnityEngine
 			GameObject copy = new GameObject(name);
 			copy.m_active = m_active;
 			copy.layer = layer;
-			copy.tag = tag;
 			Transform t = transform, ct = copy.transform;
 			ct.parentT = parent;
 			if (parent != null) parent.children.Add(ct);
@@ -215,7 +210,6 @@ namespace UnityEngine
 		public GameObject gameObject { get; internal set; }
 		public Transform transform { get { return gameObject.transform; } }
 		public override string name { get { return gameObject.name; } set { gameObject.name = value; } }
-		public string tag { get { return gameObject.tag; } }
 		public T GetComponent<T>() { return gameObject.GetComponent<T>(); }
 		public Component GetComponent(Type type) { return gameObject.GetComponent(type); }
 		public T[] GetComponents<T>() { return gameObject.GetComponents<T>(); }
@@ -301,9 +295,7 @@ namespace UnityEngine
 			return Vector3.From(N.Vector3.Transform(p.N, inv));
 		}
 		public void Translate(Vector3 v) { position = position + rotation * v; }
-		public void Translate(float x, float y, float z) { Translate(new Vector3(x, y, z)); }
 		public void Rotate(Vector3 eulers) { m_rotation = N.Quaternion.Concatenate(Quaternion.Euler(eulers).q, m_rotation); }
-		public void Rotate(float x, float y, float z) { Rotate(new Vector3(x, y, z)); }
 
 		public Transform parent
 		{
@@ -333,7 +325,6 @@ namespace UnityEngine
 			}
 			if (!wasActive) gameObject.Activate();
 		}
-		public Transform root { get { return parentT == null ? this : parentT.root; } }
 		public int childCount { get { return children.Count; } }
 		public Transform GetChild(int i) { return children[i]; }
 		public Transform Find(string n)
@@ -366,7 +357,6 @@ namespace UnityEngine
 				if (value) Enable(); else Disable();
 			}
 		}
-		public bool isActiveAndEnabled { get { return m_enabled && gameObject.activeInHierarchy; } }
 		internal void BecomeActive()
 		{
 			if (destroyed) return;
@@ -495,7 +485,6 @@ namespace UnityEngine
 		{
 			foreach (Coroutine c in coroutines.Where(c => c.first == routine)) c.done = true;
 		}
-		public void StopCoroutine(Coroutine routine) { if (routine != null) routine.done = true; }
 		public void StopAllCoroutines()
 		{
 			foreach (Coroutine c in coroutines) c.done = true;
@@ -514,7 +503,6 @@ namespace UnityEngine
 		}
 		public void CancelInvoke() { invokes.Clear(); }
 		public void CancelInvoke(string method) { invokes.RemoveAll(i => i.method == method); }
-		public bool IsInvoking(string method) { return invokes.Any(i => i.method == method); }
 
 		public static void print(object message) { Debug.Log(message); }
 		internal override void CopyFields(Component original)

@@ -17,7 +17,7 @@ namespace UnityEngine
 		public static float realtimeSinceStartup { get { return (float)now; } }
 	}
 
-	public enum KeyCode { None = 0, Backspace = 8, Return = 13, Escape = 27, Space = 32, Menu = 319 }
+	public enum KeyCode { None = 0, Escape = 27 }
 	public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
 
 	public struct Touch
@@ -31,18 +31,15 @@ namespace UnityEngine
 	{
 		internal static Vector3 mouse;
 		internal static bool held, down, up;
-		internal static HashSet<KeyCode> keys = new HashSet<KeyCode>(), keysDown = new HashSet<KeyCode>(), keysUp = new HashSet<KeyCode>();
+		internal static HashSet<KeyCode> keysUp = new HashSet<KeyCode>();
 		internal static Touch[] touchList = new Touch[0];
 		public static Vector3 mousePosition { get { return mouse; } }
 		public static bool GetMouseButton(int button) { return button == 0 && held; }
 		public static bool GetMouseButtonDown(int button) { return button == 0 && down; }
 		public static bool GetMouseButtonUp(int button) { return button == 0 && up; }
-		public static bool GetKey(KeyCode key) { return keys.Contains(key); }
-		public static bool GetKeyDown(KeyCode key) { return keysDown.Contains(key); }
 		public static bool GetKeyUp(KeyCode key) { return keysUp.Contains(key); }
 		public static int touchCount { get { return touchList.Length; } }
 		public static Touch GetTouch(int index) { return touchList[index]; }
-		public static Touch[] touches { get { return (Touch[])touchList.Clone(); } }
 	}
 
 	public static class Screen
@@ -51,8 +48,8 @@ namespace UnityEngine
 		public static int height { get { return 1280; } }
 	}
 
-	public enum RuntimePlatform { OSXEditor = 0, OSXPlayer = 1, WindowsPlayer = 2, WindowsEditor = 7, IPhonePlayer = 8, Android = 11, LinuxPlayer = 13 }
-	public enum SystemLanguage { English = 10, French = 14, German = 15, Spanish = 34, Unknown = 42 }
+	public enum RuntimePlatform { OSXEditor = 0, LinuxPlayer = 13 }
+	public enum SystemLanguage { English = 10 }
 
 	public static class Application
 	{
@@ -78,9 +75,6 @@ namespace UnityEngine
 		public static int GetInt(string key) { return GetInt(key, 0); }
 		public static int GetInt(string key, int defaultValue) { object v; return values.TryGetValue(key, out v) && v is int ? (int)v : defaultValue; }
 		public static void SetInt(string key, int value) { values[key] = value; }
-		public static string GetString(string key) { object v; return values.TryGetValue(key, out v) && v is string ? (string)v : ""; }
-		public static void SetString(string key, string value) { values[key] = value; }
-		public static void DeleteAll() { values.Clear(); }
 		public static void Save() { }
 	}
 
@@ -108,7 +102,6 @@ namespace UnityEngine
 	{
 		static bool verbose = Environment.GetEnvironmentVariable("UNITY_LOG") == "1";
 		public static void Log(object message) { if (verbose) Console.WriteLine(message); }
-		public static void LogWarning(object message) { if (verbose) Console.WriteLine(message); }
 		public static void LogError(object message) { Console.Error.WriteLine("Error: " + message); }
 		public static void LogException(Exception e) { Console.Error.WriteLine("Exception: " + e); }
 	}
