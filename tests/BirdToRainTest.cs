@@ -30,15 +30,6 @@ public class BirdToRainTest
 		Assert.Same(clip, source.clip);
 	}
 
-	static void Over(string title, string right = "1")
-	{
-		Host.Run(60);
-		Assert.True(Scene.TimeUp.CompleteScreen.activeSelf);
-		Assert.Equal(title, Scene.TimeUp.TitleText.text);
-		Assert.Equal(right, Scene.TimeUp.CorrectText.text);
-		Assert.Equal("1", Scene.TimeUp.IncorrectText.text);
-	}
-
 	static BirdWatching Birds()
 	{
 		Scene.New();
@@ -83,7 +74,8 @@ public class BirdToRainTest
 		Host.Run(1.2f);
 		Host.Click(Tile(g.positions, false));
 		Scored(g.incorscoretxt, "1", Scene.Sound.Fx_AudioSource, g.wrongSound);
-		Over("Bird Watching");
+		Host.Run(60);
+		Scene.Over("Bird Watching");
 	}
 
 	static ColorDeception Deception()
@@ -142,7 +134,8 @@ public class BirdToRainTest
 		Host.Run(1.1f);
 		Host.Click(Word(g, true));
 		Scored(g.incorscoretxt, "1", Scene.Sound.Fx_AudioSource, g.wrongSound);
-		Over("color of deception", "12");
+		Host.Run(60);
+		Scene.Over("color of deception", "12");
 		// Replay starts again with two tiles, judged as two
 		Host.Click(GameObject.Find("Replay"));
 		Host.Run(1);
@@ -213,7 +206,8 @@ public class BirdToRainTest
 		shown = Memorize(g);
 		Host.Click(shown.Keys.First(p => shown[p] != Colour(g.upperColorIndi[0])));
 		Scored(g.incorscore, "1", Scene.Sound.Extra_AudioSource, g.incorrectSound);
-		Over("tap the color");
+		Host.Run(60);
+		Scene.Over("tap the color");
 	}
 
 	static FlickerMaster Flicker()
@@ -261,7 +255,8 @@ public class BirdToRainTest
 		Host.Run(0.5f);
 		Flick(g.circle.transform.localEulerAngles.z + 180);
 		Scored(g.incorscoretxt, "1", Scene.Sound.Fx_AudioSource, g.incorrectSound);
-		Over("Flick master");
+		Host.Run(60);
+		Scene.Over("Flick master");
 	}
 
 	static ScriptManager Rain()
@@ -324,6 +319,7 @@ public class BirdToRainTest
 		Tap(false);
 		Scored(g.txtIncorrect, "1", Scene.Sound.Fx_AudioSource, g.SFX_Incorrect);
 		Assert.Equal(1, Handheld.vibrations);
-		Over("Rain Fall");
+		Host.Run(60);
+		Scene.Over("Rain Fall");
 	}
 }

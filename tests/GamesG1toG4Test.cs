@@ -12,15 +12,6 @@ public class GamesG1toG4Test
 		Host.Run(1.5f);
 	}
 
-	static void TimeUp(string title)
-	{
-		Host.Run(60);
-		Assert.True(Scene.TimeUp.CompleteScreen.activeSelf);
-		Assert.Equal(title, Scene.TimeUp.TitleText.text);
-		Assert.Equal("1", Scene.TimeUp.CorrectText.text);
-		Assert.Equal("1", Scene.TimeUp.IncorrectText.text);
-	}
-
 	// G1: six tiles (CheckNoPair) with their digit or letter as a child text
 	public static MatchingManager Matching()
 	{
@@ -70,7 +61,8 @@ public class GamesG1toG4Test
 		Host.Run(0.3f);
 		Assert.Equal("1", game.incorrectScoreMesh.text);
 		Assert.Same(game.SFX_Incorrect, Scene.Sound.Fx_AudioSource.clip);
-		TimeUp("matching");
+		Host.Run(60);
+		Scene.Over("matching");
 	}
 
 	// G2: the Memorize button holding concentrationManger, six cards (CheckShape) on their own materials, four shapes "0" to "3"
@@ -126,7 +118,8 @@ public class GamesG1toG4Test
 		Host.Run(0.4f);
 		Assert.Equal("1", game.incorrectScore.text);
 		Assert.Same(game.SFX_Incorrect, Scene.Sound.Fx_AudioSource.clip);
-		TimeUp("concerntration");
+		Host.Run(60);
+		Scene.Over("concerntration");
 	}
 
 	// G3: CheckUpDown on the swipe area's collider; two numbers (a back picture and a text) in the play area
@@ -183,7 +176,8 @@ public class GamesG1toG4Test
 		Swipe(game, Number(game) < shown);
 		Assert.Equal("1", game.incorrectScore.text);
 		Assert.Same(game.incorrecSound, Scene.Sound.Fx_AudioSource.clip);
-		TimeUp("high or low");
+		Host.Run(60);
+		Scene.Over("high or low");
 	}
 
 	// G4: SwipeOnDigit; a 5x5 grid of quads "0" to "24" (IndexManger) with their digits, three targets under "Nos"
@@ -249,6 +243,7 @@ public class GamesG1toG4Test
 		Host.Click(game.quads[0]);
 		Assert.Equal("1", game.incorrectScoreMesh.text);
 		Assert.Same(game.SFX_Incorrect, Scene.Sound.Fx_AudioSource.clip);
-		TimeUp("addition link");
+		Host.Run(60);
+		Scene.Over("addition link");
 	}
 }

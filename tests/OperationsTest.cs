@@ -37,10 +37,7 @@ public class OperationsTest
 		Assert.Same(game.SFX_Incorrect, Scene.Sound.Fx_AudioSource.clip);
 
 		Host.Run(60);
-		Assert.True(Scene.TimeUp.CompleteScreen.activeSelf);
-		Assert.Equal("operations", Scene.TimeUp.TitleText.text);
-		Assert.Equal("1", Scene.TimeUp.CorrectText.text);
-		Assert.Equal("1", Scene.TimeUp.IncorrectText.text);
+		Scene.Over("operations");
 		Assert.False(game.playArea.activeSelf);
 	}
 

@@ -5,7 +5,7 @@ using PRIDALIN;
 // The scene pieces every game needs, built as Unity's inspector would hold them: a camera, a
 // SoundManager with its seven sources, a TimeUp_Over with its screen, and ButtonDX buttons.
 // Everything is made under an inactive root, so that Awake runs once the fields are set (Start()).
-public static class Scene
+public static partial class Scene
 {
 	public static GameObject Root;
 	public static SoundManager Sound;

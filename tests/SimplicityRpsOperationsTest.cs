@@ -79,10 +79,7 @@ public class SimplicityRpsTest
 		Host.Run(0.3f);
 		Assert.Equal("1", g.incorrectScoreMesh.text);
 		Host.Run(60);
-		Assert.True(Scene.TimeUp.CompleteScreen.activeSelf);
-		Assert.Equal(title, Scene.TimeUp.TitleText.text);
-		Assert.Equal("1", Scene.TimeUp.CorrectText.text);
-		Assert.Equal("1", Scene.TimeUp.IncorrectText.text);
+		Scene.Over(title);
 	}
 
 	[Fact]

@@ -71,13 +71,10 @@ public class TilesAndMirrorsTest
 		return seen;
 	}
 
-	static void Over(TextMesh timer, string title, string right, string wrong)
+	static void Over(TextMesh timer, string title, string right)
 	{
 		Assert.Equal("00:00", timer.text);
-		Assert.True(Scene.TimeUp.CompleteScreen.activeSelf);
-		Assert.Equal(title, Scene.TimeUp.TitleText.text);
-		Assert.Equal(right, Scene.TimeUp.CorrectText.text);
-		Assert.Equal(wrong, Scene.TimeUp.IncorrectText.text);
+		Scene.Over(title, right);
 	}
 
 	static FollowTheLDPlayArea Follow(bool unfollow)
@@ -132,7 +129,7 @@ public class TilesAndMirrorsTest
 		Assert.Equal("1", game.WrongAnsText.text);
 		Assert.Same(game.WrongSound, Scene.Sound.Fx_AudioSource.clip);
 		Host.Run(60);
-		Over(game.TimerText, title, "1", "1");
+		Over(game.TimerText, title, "1");
 		// the game turned input off at the end: the complete screen's buttons still answer
 		Host.Click(GameObject.Find("Replay"));
 		Assert.False(Scene.TimeUp.CompleteScreen.activeSelf);
@@ -187,7 +184,7 @@ public class TilesAndMirrorsTest
 		}
 		Assert.True(red);
 		Host.Run(60);
-		Over(game.TimerText, "Touch The Number", right.ToString(), "1");
+		Over(game.TimerText, "Touch The Number", right.ToString());
 	}
 
 	static TouchTheNumAddition TouchPlus()
@@ -244,7 +241,7 @@ public class TilesAndMirrorsTest
 		Assert.Same(game.correctAns, Scene.Sound.Fx_AudioSource.clip);
 		Assert.Equal(3, Watch(game.Quads).Count);
 		Host.Run(60);
-		Over(game.TimerText, "Touch The Number +", "4", "1");
+		Over(game.TimerText, "Touch The Number +", "4");
 	}
 
 	static AddiAddictive Addition()
@@ -306,7 +303,7 @@ public class TilesAndMirrorsTest
 		Assert.Equal("1", game.WrongAnsText.text);
 		Assert.Same(game.WrongSound, Scene.Sound.Extra_AudioSource.clip);
 		Host.Run(60);
-		Over(game.TimerText, "Addition addiction", "1", "1");
+		Over(game.TimerText, "Addition addiction", "1");
 	}
 
 	// The author's convention: point n at row (n-1)/5, col (n-1)%5; the light heads down, right, up or left
@@ -427,7 +424,7 @@ public class TilesAndMirrorsTest
 			Host.Run(2);
 		}
 		Host.Run(60);
-		Over(game.TimerText, "Reflection", "1", "1");
+		Over(game.TimerText, "Reflection", "1");
 		// Escape asks for the level before, Next for the one after (not the menu's, 2)
 		Host.TapKey(KeyCode.Escape);
 		Assert.Equal(0, Application.loadedLevel);
