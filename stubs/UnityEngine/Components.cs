@@ -137,7 +137,6 @@ namespace UnityEngine
 		public float depth;
 		public float nearClipPlane = 0.3f, farClipPlane = 1000;
 		public RenderTexture targetTexture;
-		public int renders;
 
 		public static Camera main
 		{
@@ -159,7 +158,7 @@ namespace UnityEngine
 			}
 		}
 		public float aspect { get { return (float)Screen.width / Screen.height; } }
-		public void Render() { renders++; }
+		public void Render() { }
 
 		public Vector3 ViewportToWorldPoint(Vector3 v)
 		{
