@@ -96,7 +96,7 @@ public class BirdToRainTest
 		g.blackQuad = Scene.Obj("Black");
 		g.scoreboard = Scene.Obj("ScoreBoard");
 		g.setting = Scene.Obj("Setting");
-		g.timerlbl = T("TimerLabel");
+		g.timerlbl = Scene.Text("TimerLabel", Scene.Root, "Time");
 		g.timerval = T("Timer");
 		g.corscoretxt = T("Correct");
 		g.incorscoretxt = T("Incorrect");
@@ -134,11 +134,23 @@ public class BirdToRainTest
 		Host.Run(1.1f);
 		Host.Click(Word(g, true));
 		Scored(g.incorscoretxt, "1", Scene.Sound.Fx_AudioSource, g.wrongSound);
+		// a second quick tap on the answer, Quad 2 among them, scores no second right
+		int right = 12;
+		for (GameObject q = null; q != g._down; )
+		{
+			Host.Run(1.1f);
+			q = Word(g, false);
+			Host.Click(q);
+			Host.Click(q);
+			Assert.Equal((++right).ToString(), g.corscoretxt.text);
+		}
 		Host.Run(60);
-		Scene.Over("color of deception", "12");
-		// Replay starts again with two tiles, judged as two
+		Scene.Over("color of deception", right.ToString());
+		// Replay brings the help screen back on its black background, and starts again with two tiles, judged as two
 		Host.Click(GameObject.Find("Replay"));
 		Host.Run(1);
+		Assert.True(g.blackQuad.activeSelf);
+		Assert.Equal("Time", g.timerlbl.text);
 		Host.Click(GameObject.Find("Play"));
 		for (int i = 1; i <= 3; i++)
 		{
@@ -186,28 +198,55 @@ public class BirdToRainTest
 		return shown;
 	}
 
-	[Fact]
-	public void TapTheColourPlays()
+	// Memorize, then tap the remembered tiles in the order of the indicators, the first few or all three
+	static void Round(TapTheColor g, int taps = 3)
 	{
-		TapTheColor g = TapColour();
-		Host.Click(GameObject.Find("Play"));
-		Assert.Equal("00:60", g.timerval.text);
-		Host.Run(1);
 		Dictionary<GameObject, Color> shown = Memorize(g);
-		foreach (GameObject indicator in g.upperColorIndi.Take(3))
+		foreach (GameObject indicator in g.upperColorIndi.Take(taps))
 		{
 			GameObject tile = shown.Keys.First(p => shown[p] == Colour(indicator));
 			shown.Remove(tile);
 			Host.Click(tile);
 			Assert.Equal(Colour(indicator), Colour(tile));
 		}
+	}
+
+	[Fact]
+	public void TapTheColourPlays()
+	{
+		TapTheColor g = TapColour();
+		Vector3[] layout = g.positions.Select(p => p.transform.position).ToArray();
+		Host.Click(GameObject.Find("Play"));
+		Assert.Equal("00:60", g.timerval.text);
+		Host.Run(1);
+		Round(g);
 		Scored(g.corscore, "1", Scene.Sound.Extra_AudioSource, g.correctSound);
 		Host.Run(1.2f);
-		shown = Memorize(g);
+		Dictionary<GameObject, Color> shown = Memorize(g);
 		Host.Click(shown.Keys.First(p => shown[p] != Colour(g.upperColorIndi[0])));
 		Scored(g.incorscore, "1", Scene.Sound.Extra_AudioSource, g.incorrectSound);
-		Host.Run(60);
-		Scene.Over("tap the color");
+		// after eleven rights come four tiles: the time runs out after one of them is tapped, then (next game) before Memorize
+		for (int game = 0; game < 2; game++)
+		{
+			for (int i = 1; i < 11; i++)
+			{
+				Host.Run(1.2f);
+				Round(g);
+			}
+			Host.Run(1.2f);
+			if (game == 0)
+				Round(g, 1);
+			Host.Run(60);
+			Scene.Over("tap the color", "11", game == 0 ? "1" : "0");
+			// the next game shows only its three tiles, where the first game did, and scores a round tapped in order
+			Host.Click(GameObject.Find("Replay"));
+			Host.Run(1);
+			Host.Click(GameObject.Find("Play"));
+			Host.Run(1);
+			Assert.Equal(layout.Take(3), g.positions.Where(p => p.activeSelf && p.transform.localScale.x > 0.1f).Select(p => p.transform.position));
+			Round(g);
+			Assert.Equal(new[] { "1", "0" }, new[] { g.corscore.text, g.incorscore.text });
+		}
 	}
 
 	static FlickerMaster Flicker()
@@ -321,5 +360,11 @@ public class BirdToRainTest
 		Assert.Equal(1, Handheld.vibrations);
 		Host.Run(60);
 		Scene.Over("Rain Fall");
+		// the help screen is back on its black background, and a new game starts from nought
+		Assert.True(g.TransprentQuad.activeSelf);
+		Host.Click(GameObject.Find("Replay"));
+		Host.Run(1);
+		Host.Click(GameObject.Find("Play"));
+		Assert.Equal(new[] { "0", "0" }, new[] { g.txtCorrect.text, g.txtIncorrect.text });
 	}
 }

@@ -217,6 +217,8 @@ public class ScriptManager : MonoBehaviour
     {
         HideObject();
         cntCorrect = cntIncorrect = 0;
+        txtCorrect.text = string.Empty + cntCorrect;
+        txtIncorrect.text = string.Empty + cntIncorrect;
         currPosY = 0;
         UmbrellaPrent.SetActive(true);
         SettingParent.SetActive(true);
@@ -306,6 +308,7 @@ public class ScriptManager : MonoBehaviour
             TimeUp_Over.Instance.ShowComplateScreen(cntCorrect, cntIncorrect, "Rain Fall");
             _isGameStart = false;
             HelpScreen.transform.position = new Vector3(0, 0, -0.24f);
+            TransprentQuad.SetActive(true);
             ScoreBoard.SetActive(false);
             HideObject();
             Umabrela.position = OriginUmbrellPos;

@@ -36,6 +36,7 @@ public class ColorDeception : MonoBehaviour
 	public static ColorDeception instance;
 	
 	Vector3 timerscale;
+	string timerlabel;
 	public bool _isThree;
 
 	public GameObject _down;
@@ -50,6 +51,7 @@ public class ColorDeception : MonoBehaviour
 		timer = completiontime;
 		instance = this;
 		timerscale = timerval.transform.localScale;
+		timerlabel = timerlbl.text;
 	}
 
 	void Update()
@@ -216,11 +218,13 @@ public class ColorDeception : MonoBehaviour
 	{
 		left.GetComponent<BoxCollider>().enabled=false;
 		right.GetComponent<BoxCollider>().enabled=false;
+		_down.GetComponent<BoxCollider>().enabled=false;
 		
 		yield return new WaitForSeconds (1f);
 		
 		left.GetComponent<BoxCollider>().enabled=true;
 		right.GetComponent<BoxCollider>().enabled=true;
+		_down.GetComponent<BoxCollider>().enabled=true;
 	}
 
 	public void PlayTimer() 
@@ -270,8 +274,9 @@ public class ColorDeception : MonoBehaviour
 		
 		corscoretxt.text = "0";
 		incorscoretxt.text = "0";
+		timerlbl.text = timerlabel;
 
-		StartCoroutine ("DeActive");
+		StartCoroutine ("Active");
 		scoreboard.SetActive (false);
 		setting.SetActive (false);
 		

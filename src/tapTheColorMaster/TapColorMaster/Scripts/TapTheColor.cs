@@ -40,6 +40,7 @@ public class TapTheColor : MonoBehaviour {
     public bool isFourColor3;
     public bool isTimeLess6;
     Vector3 oldtimervalscale;
+    Vector3[] oldpositions;
 	// Use this for initialization
 	void Start () 
     {
@@ -51,8 +52,10 @@ public class TapTheColor : MonoBehaviour {
         oldtimervalscale = timerval.transform.localScale;        
         maxpos = 2;
         maxcolor = 3;
+        oldpositions = new Vector3[positions.Length];
         for (int i = 0; i < positions.Length;i++)
         {           
+            oldpositions[i] = positions[i].transform.position;
             positions[i].transform.localScale = Vector3.zero;            
             upperColorIndi[i].transform.localScale = Vector3.zero;
         }        
@@ -330,6 +333,13 @@ public class TapTheColor : MonoBehaviour {
         timer = completetime;        
         TapColorClickObject.correct = 0;
         TapColorClickObject.incorrect = 0;
+        TapColorClickObject.matchNo = 0;
+        isTwoColor = isThreeColor = isFourColor = isFourColor1 = isFourColor2 = isFourColor3 = false;
+        for (int i = 0; i < positions.Length; i++)
+        {
+            positions[i].transform.position = oldpositions[i];
+            positions[i].transform.localScale = Vector3.zero;
+        }
     }
 
     public void Action_NextLvl()
