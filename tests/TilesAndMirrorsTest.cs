@@ -130,9 +130,12 @@ public class TilesAndMirrorsTest
 		Assert.Same(game.WrongSound, Scene.Sound.Fx_AudioSource.clip);
 		Host.Run(60);
 		Over(game.TimerText, title, "1");
-		// the game turned input off at the end: the complete screen's buttons still answer
+		// the game turned input off at the end: the complete screen's buttons still answer; a new game starts from nought
 		Host.Click(GameObject.Find("Replay"));
 		Assert.False(Scene.TimeUp.CompleteScreen.activeSelf);
+		Host.Run(0.5f);
+		Host.Click(GameObject.Find("Play"));
+		Assert.Equal(new[] { "0", "0" }, new[] { game.RightAnsText.text, game.WrongAnsText.text });
 	}
 
 	static TouchTheNumber TouchNumber()
@@ -278,6 +281,7 @@ public class TilesAndMirrorsTest
 		game.PlayButton = Scene.Clip("play");
 		game.OtherButton = Scene.Clip("other");
 		game.Popup = Scene.Clip("popup");
+		Scene.CompleteButtons(game, "Retry", "Action_Next");
 		Scene.Start();
 		return game;
 	}
@@ -302,8 +306,18 @@ public class TilesAndMirrorsTest
 			Host.Click(game.Gob[n - 1].gameObject);
 		Assert.Equal("1", game.WrongAnsText.text);
 		Assert.Same(game.WrongSound, Scene.Sound.Extra_AudioSource.clip);
+		// the time runs out with 1 tapped (each big number is more): Replay and Play forget it
+		Host.Run(3.5f);
+		Host.Click(game.Gob[0].gameObject);
 		Host.Run(60);
 		Over(game.TimerText, "Addition addiction", "1");
+		Host.Click(GameObject.Find("Replay"));
+		Host.Run(0.5f);
+		Host.Click(GameObject.Find("Play"));
+		Host.Run(1.5f);
+		Assert.Equal(Vector3.one, game.Gob[0].transform.localScale);
+		Host.Click(game.Gob[Big(game) - 1].gameObject);
+		Assert.Equal("1", game.RightAnsText.text);
 	}
 
 	// The author's convention: point n at row (n-1)/5, col (n-1)%5; the light heads down, right, up or left
@@ -367,7 +381,10 @@ public class TilesAndMirrorsTest
 				Scene.Add<RefpathClick>(p);
 			game.Pos.Add(p.transform);
 		}
-		for (int k = 0; k < 10; k++)
+		// the game fills cells 1 to 9, and only hides the first child of cell 0, which is no cell of the board
+		game.Quads.Add(Scene.Obj("Cell0", game.Diceparent));
+		Scene.Obj("Empty", game.Quads[0]);
+		for (int k = 1; k < 10; k++)
 		{
 			game.Quads.Add(Scene.Picture("Cell" + k, game.Diceparent, (k + 2) % 3 - 1, 1 - (k - 1) / 3));
 			Scene.Picture("Mirror", game.Quads[k]);
@@ -400,14 +417,11 @@ public class TilesAndMirrorsTest
 		Host.Run(0.5f);
 		for (int round = 0; round < 2; round++)
 		{
-			// the mirrors to memorise: cell k's mirror at 0 degrees is '/', at 90 '\'
+			// the mirrors to memorise, where the board shows them (point (x, y) on row 2 - y, column x + 2): at 0 degrees '/', at 90 '\'
 			int[][] grid = Enumerable.Range(0, 5).Select(i => new int[5]).ToArray();
-			for (int k = 1; k < 10; k++)
-			{
-				Transform m = game.Quads[k].transform.GetChild(0);
-				if (m.gameObject.activeSelf)
-					grid[(k - 1) / 3 + 1][(k - 1) % 3 + 1] = Mathf.RoundToInt(m.localEulerAngles.z) == 90 ? 2 : 1;
-			}
+			foreach (Transform m in game.Quads.Select(q => q.transform.GetChild(0)).Where(m => m.gameObject.activeInHierarchy && m.GetComponent<Renderer>()))
+				grid[2 - Mathf.RoundToInt(m.position.y)][Mathf.RoundToInt(m.position.x) + 2] += Mathf.RoundToInt(m.localEulerAngles.z) == 90 ? 2 : 1;
+			Assert.Equal(game.RfLevel.GridObj, grid);
 			Host.Click(GameObject.Find("Memorize"));
 			Transform light = game.Light.transform;
 			int start = game.Pos.FindIndex(p => Vector2.Distance(p.position, light.position) < 0.01f) + 1;

@@ -201,6 +201,8 @@ public class FollowTheLDPlayArea : MonoBehaviour
 		DifficultyLevel = 0;
 		RightAns = 0;
 		WrongAns = 0;
+		RightAnsText.text = RightAns.ToString();
+		WrongAnsText.text = WrongAns.ToString();
 		Round = 0;
 		TimeUp_Over.Instance.HideComplateScreen ();
 		TransparentBg.SetActive (true);

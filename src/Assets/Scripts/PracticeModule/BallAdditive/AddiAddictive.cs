@@ -248,6 +248,17 @@ public class AddiAddictive : MonoBehaviour
 
         SoundManager._Instance.PlayExtraForceWithForce(OtherButton);
         RightAns = WrongAns = 0;
+		for(int i = 0; i < ClickCounter; i++)
+		{
+			Gob[lastNos[i]-1].ZeroToOne();
+		}
+		ClickCounter = 0;
+		sum = 0;
+		
+		for(int i = 0; i < lastNos.Length; i++)
+		{
+			lastNos[i] = 0;
+		}
 		
 		TimeUp_Over.Instance.HideComplateScreen();
 		TransparentBg.SetActive(true);
