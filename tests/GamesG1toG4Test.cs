@@ -169,6 +169,10 @@ public class GamesG1toG4Test
 		int last = Number(game);
 		Host.Run(0.6f);
 		int shown = Number(game);
+		// a tap on the side that would be wrong is no swipe: the next press starts a new one
+		Vector2 tap = Host.ScreenPoint(game.gameObject) + new Vector2(0, shown > last ? -100 : 100);
+		Host.Press(tap);
+		Host.Release(tap);
 		Swipe(game, shown > last);
 		Assert.Equal("1", game.correctScore.text);
 		Assert.Same(game.correctSound, Scene.Sound.Fx_AudioSource.clip);

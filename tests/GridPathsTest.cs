@@ -179,8 +179,11 @@ public class GridPathsTest
 		Func<Cell[]> bombs = () => bombObjs.Select(b => At(cell, b)).ToArray();
 		GameObject mem = GameObject.Find("Memorize");
 		Host.Run(0.2f);
-		for (int round = 0; round < 3; round++)
+		// the rounds go on to the exit until level 3 (bombs at (0,2), (1,0), (2,2)) has been played through
+		bool three = false, bombed = false;
+		for (int round = 0; !bombed; round++)
 		{
+			Assert.True(round < 20, "level 3 is never played");
 			Cell[] shown = bombs();
 			Assert.All(bombObjs, b => Assert.True(b.GetComponent<Renderer>().enabled));
 			Host.Click(mem);
@@ -188,8 +191,13 @@ public class GridPathsTest
 			Host.Run(0.3f);
 			Assert.True(data.MiddleStarObj.activeSelf);
 			Cell s = At(cell, data.trainObj), m = At(cell, data.MiddleStarObj), e = At(cell, data.targetObj);
-			if (round < 2)
+			if (round < 2 || !three)
 			{
+				if (shown.SequenceEqual(new Cell[] { (0, 2), (1, 0), (2, 2) }))
+				{
+					Assert.Equal(new Cell[] { (3, 1), (0, 1), (1, 3) }, new[] { s, m, e });
+					three = true;
+				}
 				Drag(cell, s, Way(s, m, bombs().Append(e).ToArray()));
 				Assert.False(data.MiddleStarObj.activeSelf);
 				Assert.Equal(m, At(cell, data.trainObj));
@@ -204,6 +212,7 @@ public class GridPathsTest
 			}
 			else
 			{
+				bombed = true;
 				Drag(cell, s, Way(s, At(cell, data.bombObj), bombs().Append(m).Append(e).ToArray()));
 				Assert.All(bombObjs, b => Assert.True(b.GetComponent<Renderer>().enabled));
 				Assert.False(mem.activeSelf);

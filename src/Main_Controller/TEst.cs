@@ -27,7 +27,7 @@ public class TEst : MonoBehaviour
 
 		data1 = Flow_Data.Instance.Data[0];
 
-		rndlvl = Random.Range(1, 3);
+		rndlvl = Random.Range(1, 4);
 		prvlvl = rndlvl;
 
 		LoadLevel(rndlvl);
@@ -139,7 +139,7 @@ public class TEst : MonoBehaviour
 	}
 	private void rndGenerate()
 	{
-		int rndX = Random.Range(1, 3);
+		int rndX = Random.Range(1, 4);
 		if (prvlvl == rndX)
 		{
 			Debug.Log("ABC" + prvlvl);

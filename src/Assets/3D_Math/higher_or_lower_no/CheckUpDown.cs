@@ -207,6 +207,7 @@ public class CheckUpDown : MonoBehaviour {
 	}
 
 	void OnMouseDown(){
+		canCalculate = false;
 		swipeStartPos = InputX.mousePosition;
 	}
 
