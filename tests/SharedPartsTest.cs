@@ -213,28 +213,41 @@ public class SharedPartsTest
 		Host.Release();
 	}
 
-	static Touch Finger(float x, float y)
+	static Touch Finger(float x, float y, TouchPhase phase = TouchPhase.Moved)
 	{
-		return new Touch { position = new Vector2(x, y), phase = TouchPhase.Moved };
+		return new Touch { position = new Vector2(x, y), phase = phase };
 	}
 
 	[Fact]
 	public void S5_PinchAndRotate()
 	{
 		Scene.New();
-		Transform t = Scene.Obj("Photo").transform;
+		Transform map = Scene.Quad("Map", null, 0, -2).transform;
+		Transform t = Scene.Quad("Photo", null, 0, 2).transform;
 		Scene.Start();
+		map.AddScaleAndRotateListener();
 		t.AddScaleAndRotateListener();
-		Host.SetTouches(Finger(260, 640), Finger(460, 640));
-		Host.SetTouches(Finger(160, 640), Finger(560, 640));
+		float y = Host.ScreenPoint(t.gameObject).y, m = Host.ScreenPoint(map.gameObject).y;
+		Host.SetTouches(Finger(260, y), Finger(460, y));
+		Host.SetTouches(Finger(160, y), Finger(560, y));
 		Assert.True(t.localScale.x > 1.2f);
-		Host.SetTouches(Finger(360, 440), Finger(360, 840));
+		Host.SetTouches(Finger(360, y - 200), Finger(360, y + 200));
 		Assert.Equal(90, t.localEulerAngles.z, 2);
+		Host.SetTouches(Finger(360, y - 200, TouchPhase.Ended), Finger(360, y + 200, TouchPhase.Ended));
 
-		t.RemoveCurrentListner();
+		// the next pinch works on the listener under the fingers: the map, not the photo
 		Vector3 s = t.localScale;
-		Host.SetTouches(Finger(0, 640), Finger(720, 640));
+		Host.SetTouches(Finger(260, m), Finger(460, m));
+		Host.SetTouches(Finger(160, m), Finger(560, m));
+		Assert.True(map.localScale.x > 1.2f);
 		Near(s, t.localScale);
+
+		map.RemoveCurrentListner();
+		Host.SetTouches();
+		s = map.localScale;
+		Host.SetTouches(Finger(260, m), Finger(460, m));
+		Host.SetTouches(Finger(0, m), Finger(720, m));
+		Near(s, map.localScale);
 
 		Rect r = new Rect(360, 640, 720, 1280).NormalizedToScreen();
 		Assert.Equal(new[] { 0.5f, 0.5f, 1, 1 }, new[] { r.x, r.y, r.width, r.height });
@@ -264,6 +277,9 @@ public class SharedPartsTest
 		Near(new Vector3(2 - move, 3, 0), b.transform.position);
 		Near(Vector3.one * 0.75f, b.transform.localScale);
 		Near(new Vector3(10 * 720f / 1280, 10, 1), bg.localScale);
+		rep.gameObject.SetActive(false);
+		rep.gameObject.SetActive(true);
+		Near(Vector3.one * 0.75f, rep.transform.localScale);
 		Texture2D shot = UIX.TakeScreenShot(Scene.Cam);
 		Assert.Equal(new[] { 720, 1280 }, new[] { shot.width, shot.height });
 	}

@@ -46,7 +46,6 @@ namespace OBTATIA
 			{
 				listenerList.Add(t);
 			}
-			Instance.Listener = t;
 		 }
 		 
 		void Update()
@@ -73,6 +72,17 @@ namespace OBTATIA
 					if(ignoreAllGestures)
 					{
 						return;
+					}
+					
+					if(!previousTouchExist)
+					{
+						Listener = null;
+						Vector2 mid = (t1Pos + t2Pos) * 0.5f;
+						RaycastHit hit;
+						if(InRect.Contains(new Vector2(mid.x * UIX.inverseScreenWidth, mid.y * UIX.inverseScreenHeight)) && Physics.Raycast(assignedCamera.ScreenPointToRay(mid), out hit, 1000) && listenerList.Contains(hit.transform))
+						{
+							Listener = hit.transform;
+						}
 					}
 					
 					if(!Listener)

@@ -11,6 +11,7 @@ namespace PRIDALIN
     	public ButtonDX.HorizontalAnchor horizontalAnchor;
 		public Camera cam;
 		Vector3 initialPos;
+		Vector3 initialScale;
 		public static Vector3 GetScreenRepositionVector(Vector3 sr,ButtonDX.HorizontalAnchor _horizontalAnchor, Camera cam)
 		{
 			Debug.Log("Insidce method");
@@ -50,6 +51,7 @@ namespace PRIDALIN
 		void Awake()
 		{
 			initialPos = transform.position;
+			initialScale = transform.localScale;
 		}
 		public void CallScaling()
 		{
@@ -59,7 +61,7 @@ namespace PRIDALIN
 				if(ration < 1)
 				{
 					Transform t1 = this.transform;
-					t1.localScale = t1.localScale * ration;
+					t1.localScale = initialScale * ration;
 				 }
 			}
 			Debug.Log("repos called for:"+gameObject.name);
