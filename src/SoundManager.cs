@@ -56,6 +56,10 @@ public class SoundManager : MonoBehaviour
 		
 		  Debug.Log(soundAll);
 		 checkSoundstatus();
+		  if(PlayerPrefs.GetInt("AudioPlayer", 1) == 0)
+		  {
+		    Action_SoundMain();
+		  }
 		
 	}
 	
@@ -86,14 +90,12 @@ public class SoundManager : MonoBehaviour
 				Debug.Log("Audio On");
 				BG_AudioSource.Play();
 			soundBG=0;
-			 soundAll=0;
 		 
 			}
 			else
 			{
 		PRIDALIN.Promotion.PRIDALINPromotionExtraConfig.Instance.SetConfig  (null,1);
 				soundBG = 1;
-				soundAll = 1;
 			}
 			
 		    Debug.Log("Sound check"+soundAll+soundBG);
@@ -124,7 +126,6 @@ public class SoundManager : MonoBehaviour
 		    BG_AudioSource.Play();
 			PlayerPrefs.SetInt("AudioBG",1);
 			soundBG=0;
-			 soundAll=0;
 			PRIDALIN.Promotion.PRIDALINPromotionExtraConfig.Instance.SetConfig  (ExtraBtnSound,1);
 		}
 		else{
@@ -135,7 +136,6 @@ public class SoundManager : MonoBehaviour
 			
 			PlayerPrefs.SetInt("AudioBG",0);
 			soundBG = 1;
-			soundAll = 1;
 		}
 	}
 

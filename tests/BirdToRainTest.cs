@@ -74,8 +74,14 @@ public class BirdToRainTest
 		Host.Run(1.2f);
 		Host.Click(Tile(g.positions, false));
 		Scored(g.incorscoretxt, "1", Scene.Sound.Fx_AudioSource, g.wrongSound);
-		Host.Run(60);
-		Scene.Over("Bird Watching");
+		// a right bird just before the time is up: no new birds come over the complete screen
+		while (g.timerval.text != "00:01")
+			Host.Frame();
+		Host.Run(0.8f);
+		Host.Click(Tile(g.positions, true));
+		Host.Run(1.5f);
+		Assert.All(g.positions, p => Assert.Equal(Vector3.zero, p.transform.localScale));
+		Scene.Over("Bird Watching", "2");
 	}
 
 	static ColorDeception Deception()

@@ -233,7 +233,13 @@ public class GamesG1toG4Test
 	public void PlaysAdditionLink()
 	{
 		SwipeOnDigit game = AdditionLink();
+		// the release of the Play click comes before there is a target: nothing to judge, nothing thrown
+		System.IO.TextWriter stderr = System.Console.Error;
+		System.IO.StringWriter logged = new System.IO.StringWriter();
+		System.Console.SetError(logged);
 		Play();
+		System.Console.SetError(stderr);
+		Assert.Equal("", logged.ToString());
 		int target = int.Parse(game.randomNoTextMesh.Single(t => t.transform.localPosition == game.endTextMesh.localPosition).text);
 		List<int> path = Path(game, new List<int>(), target);
 		Host.Press(Host.ScreenPoint(game.quads[path[0]]));

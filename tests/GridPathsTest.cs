@@ -223,5 +223,12 @@ public class GridPathsTest
 			Assert.False(data.trainObj.activeSelf);
 			Assert.NotEqual(shown, bombs());
 		}
+		// the board turned off and on is made again: the train stands on a cell of the new grid
+		GameObject centre = GameObject.Find("GridCentre");
+		centre.SetActive(false);
+		centre.SetActive(true);
+		Host.Run(0.2f);
+		Host.Click(mem);
+		Assert.Same(data.RoadBlockMaterial, cell(At(cell, data.trainObj)).GetComponent<Renderer>().sharedMaterial);
 	}
 }

@@ -61,6 +61,10 @@ public class SharedPartsTest
 		Host.Click(sm.Buttons[1].gameObject);
 		Assert.False(bg.isPlaying);
 		Assert.Equal(0, PlayerPrefs.GetInt("AudioBG"));
+		// the music off leaves the sounds on
+		int plays = click.plays;
+		Host.Click(menu);
+		Assert.Equal(plays + 1, click.plays);
 		Host.Click(sm.Buttons[1].gameObject);
 		Assert.True(bg.isPlaying);
 		Assert.Equal(1, PlayerPrefs.GetInt("AudioBG"));
@@ -70,7 +74,7 @@ public class SharedPartsTest
 		Host.Click(sm.Buttons[2].gameObject);
 		Assert.All(all, a => Assert.Equal(0, a.volume));
 		Assert.Equal(0, PlayerPrefs.GetInt("AudioPlayer"));
-		int plays = click.plays;
+		plays = click.plays;
 		Host.Click(menu);
 		Assert.Equal(plays, click.plays);
 		Host.Click(sm.Buttons[2].gameObject);
@@ -85,13 +89,20 @@ public class SharedPartsTest
 		Host.Run(0.6f);
 		for (int i = 1; i < 5; i++) Near(new Vector3(2, 4 - i, 0), sm.Buttons[i].localPosition);
 
-		// a new SoundManager keeps the music off
+		// a new SoundManager keeps the music off and the sounds on, then the sounds off as they were saved
 		bg = Music();
 		PlayerPrefs.SetInt("AudioBG", 0);
 		Scene.Start();
 		Assert.False(bg.isPlaying);
 		Scene.Sound.ButtonClickSound();
+		Assert.Same(Scene.Sound.ExtraBtnSound, Scene.Sound.Button_AudioSource.lastOneShot);
+		bg = Music();
+		PlayerPrefs.SetInt("AudioPlayer", 0);
+		Scene.Start();
+		Assert.True(bg.isPlaying);
+		Scene.Sound.ButtonClickSound();
 		Assert.Null(Scene.Sound.Button_AudioSource.lastOneShot);
+		Assert.Equal(0, Scene.Sound.Extra_AudioSource.volume);
 	}
 
 	[Fact]
@@ -317,6 +328,11 @@ public class SharedPartsTest
 		Assert.Equal(new[] { 0, 2, 3, 5 }, unique.UniqList.OrderBy(n => n));
 		for (int round = 0; round < 20; round++, colors.GenrateNext())
 			Assert.Equal(new[] { 0, 1, 2, 3 }, colors.UniqList.Concat(colors.MyRandomNos).OrderBy(n => n));
+		// the whole range in the list leaves no number for the one drawn beside it
+		colors.len = 4;
+		Assert.True(System.Threading.Tasks.Task.Run(colors.GenrateNext).Wait(5000), "GenrateNext never ends");
+		Assert.Equal(new[] { 0, 1, 2, 3 }, colors.UniqList.OrderBy(n => n));
+		Assert.Empty(colors.MyRandomNos);
 	}
 
 	static WebserviceDemo Web(bool promotion)

@@ -33,7 +33,7 @@ public class ColorDescp : MonoBehaviour
         UniqList = Unique.UniqeRandomArray(len, min,max);
 
         MyRandomNos = new int[1];
-        MyRandomNos = Unique.UniqeRandomArrayExpact(1, min, max, UniqList);
+        MyRandomNos = Unique.UniqeRandomArrayExpact(Mathf.Min(1, max - min - len), min, max, UniqList);
 
         for (int I = 0; I < len; I++)
         {

@@ -195,7 +195,7 @@ public class ScriptManager : MonoBehaviour
         CurrObject.Objects.transform.position = new Vector3(currPosX,currPosY,currPosZ);
         for (int i = 0; i < UseObjectList.Count; i++)
         {
-            UseObjectList[i].Objects.transform.DOLocalMoveY(UseObjectList[i].Objects.transform.position.y - 1.5f, 0.15f);
+            UseObjectList[i].Objects.transform.DOLocalMoveY(i * 1.5f, 0.15f);
         }
     }
 
@@ -224,7 +224,7 @@ public class ScriptManager : MonoBehaviour
         SettingParent.SetActive(true);
         for (int i = 0; i < 10; i++)
         {
-            CurrObject = FreeObjectList[Random.Range(0, UseObjectList.Count)];
+            CurrObject = FreeObjectList[Random.Range(0, FreeObjectList.Count)];
             UseObjectList.Add(CurrObject);
             FreeObjectList.Remove(CurrObject);
             CurrObject.Objects.SetActive(true);
@@ -302,6 +302,7 @@ public class ScriptManager : MonoBehaviour
         if (gameTime == 0)
         {
             CancelInvoke("UpdateTimer");
+            StopAllCoroutines();
             SoundManager._Instance.PlayExtraForceWithForce(SFX_PopUp);
             Animation2D.StopAndRemoveAllAnimations(startTimer.transform);
             startTimer.transform.localScale = OriginTimerScale;

@@ -188,7 +188,7 @@ public class SwipeOnDigit : MonoBehaviour {
 		if (InputX.GetKeyUp (KeyCode.Escape)) {
 			Application.LoadLevel (Application.loadedLevel - 1);
 		}
-		if (InputX.GetMouseButtonUp (0) && !_isGameOver) {
+		if (InputX.GetMouseButtonUp (0) && !_isGameOver && randomNo.Count > 0) {
 			
 			for (int i = 0; i < quadMaterial.Length; i++) {
 				quadMaterial [i].color = Color.white;

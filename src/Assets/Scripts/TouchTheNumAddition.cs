@@ -202,6 +202,7 @@ public class TouchTheNumAddition : MonoBehaviour
 	{
 		if (index == RandomNos [Counter]) {
 			Quads [index].transform.DOScale (Vector3.zero, 0.3f);
+			Quads [index].GetComponent<BoxCollider> ().enabled = false;
 			Counter++;
 			RightAns++;
 			SoundManager._Instance.PlayingFxSoundsWithForce(correctAns);
@@ -240,7 +241,7 @@ public class TouchTheNumAddition : MonoBehaviour
 		SoundManager._Instance.Extra_AudioSource.Play();
 		setting.SetActive (true);
 		TimerVal = GameTime;
-		TimerText.text = "00:60";
+		TimerText.text = "00:" + TimerVal;
 		ScoreBoard.SetActive (true);
 		TimerText.GetComponent <Renderer>().enabled = true;
 		Animation2D.DoAnimate (HowToPlay.transform, 

@@ -236,7 +236,7 @@ public class TouchTheNumber : MonoBehaviour
 		SoundManager._Instance.PlayVocalForceWithForce (Popup);
 
 		TimerVal = GameTime;
-		TimerText.text = "00:60";
+		TimerText.text = "00:" + TimerVal;
 		ScoreBoard.SetActive (true);
 		TimerText.GetComponent <Renderer>().enabled = true;
 		Animation2D.DoAnimate (HowToPlay.transform, 

@@ -50,7 +50,7 @@ public static class VibrateDevice
 
 	public static void DoVibrate()
 	{
-		if(_isVibrate)
+		if(IsVibrate)
 			Handheld.Vibrate();
 	}
 

@@ -213,6 +213,10 @@ public class OperationManger : MonoBehaviour
 		{
 				a = a +2;
 		}
+		if(currentSign == "+" && a == 2 && b == 2)
+		{
+				b = 5 ;
+		}
 		if(currentSign == "*")
 		{
 				if(a == 2 && b == 2)

@@ -20,6 +20,10 @@ public class GridManagerX : PRIDALINSingleton<GridManagerX> {
 			m_allGeneratedGrids.Add(o);
 		}
 	}
+	public void Clear()
+	{
+		m_allGeneratedGrids.Clear ();
+	}
 	public GridX Find(int x,int y)
 	{
 		for (int i = 0; i < m_allGeneratedGrids.Count; i++) {

@@ -72,7 +72,7 @@ public class Grid_GeneratorX : PRIDALINSingleton<Grid_GeneratorX> {
 		
 		Ray ray = fromCamera.ScreenPointToRay(mousePosition);
 		Vector3 p_local = m_firstCellLeftLowerConter.InverseTransformPoint(ray.GetPoint(1000));
-		return new FreeFlow_GridValue((int)p_local.x,(int)p_local.y);
+		return new FreeFlow_GridValue(Mathf.FloorToInt(p_local.x),Mathf.FloorToInt(p_local.y));
 	}
 
 	GameObject GridParent;
@@ -85,6 +85,7 @@ public class Grid_GeneratorX : PRIDALINSingleton<Grid_GeneratorX> {
 		PRIDALINSingleton<LevelDesignX>.Instance.Reset ();
 		if (GridParent) {
 			Object.Destroy(GridParent);
+			PRIDALINSingleton<GridManagerX>.Instance.Clear ();
 			Resources.UnloadUnusedAssets ();
 			System.GC.Collect ();
 		}

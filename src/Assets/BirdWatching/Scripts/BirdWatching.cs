@@ -245,7 +245,12 @@ public class BirdWatching : MonoBehaviour {
 			scoreboard.SetActive(false);
 			Animation2D.StopAndRemoveAllAnimations(timerval.transform);
 
-			CancelInvoke("Timer");
+			CancelInvoke();
+			StopCoroutine("InputOff");
+			for (int i = 0; i < positions.Length; i++) 
+			{
+				positions[i].GetComponent<ClickOnColor>().StopAllCoroutines();
+			}
 			TimeUp_Over.Instance.ShowComplateScreen(ClickOnColor.correct,ClickOnColor.incorrect,"Bird Watching".TranslateIfAvailable());
 		}
 	}
@@ -303,7 +308,7 @@ public class BirdWatching : MonoBehaviour {
 	{
 		SoundManager._Instance.PlayingFxSoundsWithForce (playbtn);
 		SoundManager._Instance.PlayingFxSoundsWithForce (Popup);
-		timerval.text = "00:60";
+		timerval.text = "00:" + timer;
 		scoreboard.SetActive (true);
 		setting.SetActive (true);
 

@@ -303,7 +303,7 @@ public class ColorDeception : MonoBehaviour
 		
 		
 		
-		timerval.text = "00:60";
+		timerval.text = "00:" + timer;
 		
 		ClickOnObjects.correctscore = 0;
 		ClickOnObjects.incorrectscore = 0;

@@ -184,7 +184,7 @@ public class FollowTheLDPlayArea : MonoBehaviour
 	{
 		SoundManager._Instance.PlayExtraForceWithForce (PlayButton);
 		TimerVal = GameTime;
-		TimerText.text = "00:60";
+		TimerText.text = "00:" + TimerVal;
 		ScoreBoard.SetActive (true);
 		TimerText.GetComponent<Renderer>().enabled = true;
 		SoundManager._Instance.PlayingFxSoundsWithForce(Popup);

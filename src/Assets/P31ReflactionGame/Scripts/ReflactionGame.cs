@@ -158,7 +158,7 @@ public class ReflactionGame : MonoBehaviour
 		Diceparent.SetActive (true);
 		TimerVal = GameTime;
 		ScoreBoard.SetActive (true);
-		TimerText.text = "00:60";
+		TimerText.text = "00:" + TimerVal;
 		TimerText.GetComponent<Renderer>().enabled = true;
 		Animation2D.DoAnimate(HowToPlay.transform, new Vector3(0,10, -0.24f), Animation2D.AnimationMode.LocalPosition, false, 0f, new PRIDALINAnimationCurve(), 0.3f, Vector3.one);
 		ActiveDeactiveAfter (TranparentBg, .35f, false);

@@ -37,7 +37,7 @@ namespace OBTATIA
 			{
 				GameObject g = new GameObject("UIControls");
 				UIControls u = g.AddComponent<UIControls>();
-				t.hideFlags = HideFlags.HideInHierarchy;
+				g.hideFlags = HideFlags.HideInHierarchy;
 				UnityEngine.Object.DontDestroyOnLoad(g);
 				Instance = u;
 			}

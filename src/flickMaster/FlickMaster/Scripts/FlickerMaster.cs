@@ -207,7 +207,7 @@ public class FlickerMaster : MonoBehaviour
         incorrectAns = 0;
         corscoretxt.text = "0";
         incorscoretxt.text = "0";
-        timerVal.text = "00:60";
+        timerVal.text = "00:" + timer;
 		InvokeRepeating("Timer",1,1);
         Animation2D.DoAnimate(helpscr.transform, new Vector3(helpscr.transform.position.x, 10, helpscr.transform.position.z), Animation2D.AnimationMode.Position, false, 0f, animcurve, 0.5f, Vector3.one);        
         Invoke("GenRndNo", 0.5f);

@@ -312,7 +312,7 @@ public class TapTheColor : MonoBehaviour {
     public void Action_Play()
     {
         SoundManager._Instance.PlayingFxSoundsWithForce(playbtn);
-        timerval.text = "00:60";
+        timerval.text = "00:" + timer;
         corscore.text = "0";
         incorscore.text = "0";               
         StartCoroutine("DeActive");

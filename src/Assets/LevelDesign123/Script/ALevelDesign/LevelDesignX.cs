@@ -23,9 +23,12 @@ public class LevelDesignX : PRIDALINSingleton<LevelDesignX>
 	public void Reset()
 	{
 		m_isGameActive = false;
+		m_isStartActive = false;
+		m_isBombActive = false;
 		m_trainsDataInSessions.Clear();
 		base.StopCoroutine("CheckCollectStar");
 		base.StopCoroutine("CheckLevelComplete");
+		base.StopCoroutine("CheckBombFire");
 	}
 
 	public int totalTrains { get { return m_trainsDataInSessions.Count; } }

@@ -97,6 +97,8 @@ namespace OBTATIA
             someListenerExistToMove = true;
             isInAlwaysDrag = false;
             LocalZPosition = currentListenerTransform.position.z;
+            TargetOfObjectIfAlwaysDrag = currentListenerTransform.position;
+            ExtraOffset = Vector3.zero;
             LastMousePosition = InputX.mousePosition;
             lastFrameShakeTimeStarted = Time.time;
         }
@@ -116,6 +118,7 @@ namespace OBTATIA
 			someListenerExistToMove = true;
             LocalZPosition = currentListenerTransform.position.z;
             TargetOfObjectIfAlwaysDrag = currentListenerTransform.position;
+            ExtraOffset = Vector3.zero;
             LastMousePosition = InputX.mousePosition;
 			lastFrameShakeTimeStarted = Time.time;
 		}
@@ -134,6 +137,7 @@ namespace OBTATIA
 		{
 			Vector2 currentMousPos = InputX.mousePosition;
 			float currentTime = Time.time;
+			if(currentTime == lastFrameShakeTimeStarted)return;
 			Vector2 DeltaMousePosition = currentMousPos-LastMousePosition;
 			LastFrameShakeSpeed = (Mathf.Abs(DeltaMousePosition.x)*UIX.inverseScreenWidth + Mathf.Abs(DeltaMousePosition.y)*UIX.inverseScreenHeight)*10f / (currentTime-lastFrameShakeTimeStarted);
 			

@@ -140,6 +140,7 @@ public class checkPossiblity : MonoBehaviour
                     RPSManger.instance.GenrateRandomSymbol ();
                 } else 
                 {
+                    VibrateDevice.DoVibrate ();
                     incorrectScore++;
                     SoundManager._Instance.PlayingFxSoundsWithForce(RPSManger.instance.WrongSound);
                     RPSManger.instance.incorrectScoreMesh.text = incorrectScore.ToString ();

@@ -90,7 +90,7 @@ public class AddiAddictive : MonoBehaviour
 		
 	
 		TimerVal  = GameTime;
-		TimerText.text = "00:60";
+		TimerText.text = "00:" + TimerVal;
 		
 		
 		
@@ -231,7 +231,7 @@ public class AddiAddictive : MonoBehaviour
 		TimerVal = GameTime;
         SoundManager._Instance.PlayExtraForceWithForce(PlayButton);
         SoundManager._Instance.PlayingFxSoundsWithForce(Popup);
-		TimerText.text = "00:60";
+		TimerText.text = "00:" + TimerVal;
 		
 		ScoreBoard.SetActive(true);
 		
