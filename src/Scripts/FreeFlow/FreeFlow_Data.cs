@@ -263,7 +263,7 @@ public class FreeFlow_Data
 
 		Vector3 ps = Vector3.zero;
 		ps.z = 1f;
-		ps.x = PRIDALINSingleton<Grid_GeneratorX>.Instance.sizeOfCell * 0.5f;
+		ps.x = Grid_GeneratorX.Instance.sizeOfCell * 0.5f;
 		ps.y = 0.5f * ps.x * 1.5f;
 		sr.transform.localScale = ps;
 		sr.SetActive (true);
@@ -420,7 +420,7 @@ public class FreeFlow_Data
 							}
 						}
 					}
-					obj.transform.position = temp_grid.GridCell.transform.position -  PRIDALINSingleton<Grid_GeneratorX>.Instance.sizeOfCell *parentBy *0.25f  - Vector3.forward *0.1f; 
+					obj.transform.position = temp_grid.GridCell.transform.position -  Grid_GeneratorX.Instance.sizeOfCell *parentBy *0.25f  - Vector3.forward *0.1f; 
 
 					GameObject objX = GetStraightRoad();
 					if(hasParent){
@@ -446,7 +446,7 @@ public class FreeFlow_Data
 							}
 						}
 					}
-					objX.transform.position = temp_grid.GridCell.transform.position +  PRIDALINSingleton<Grid_GeneratorX>.Instance.sizeOfCell * parentBy *0.25f - Vector3.forward *0.1f; 
+					objX.transform.position = temp_grid.GridCell.transform.position +  Grid_GeneratorX.Instance.sizeOfCell * parentBy *0.25f - Vector3.forward *0.1f; 
 					if(hasParent){
 						objX.transform.localEulerAngles = toSetEuler;
 					}
@@ -477,7 +477,7 @@ public class FreeFlow_Data
 							}
 						}
 					}
-					obj.transform.position = temp_grid.GridCell.transform.position - PRIDALINSingleton<Grid_GeneratorX>.Instance.sizeOfCell * parentBy*0.25f  - Vector3.forward *0.1f; 
+					obj.transform.position = temp_grid.GridCell.transform.position - Grid_GeneratorX.Instance.sizeOfCell * parentBy*0.25f  - Vector3.forward *0.1f; 
 					if(hasParent){
 						obj.transform.localEulerAngles = toSetEuler;
 					}

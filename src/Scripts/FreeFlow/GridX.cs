@@ -15,7 +15,7 @@ public class GridX {
 	public GridX(int x,int y)
 	{
 		X=x;Y=y;
-		PRIDALINSingleton<GridManagerX>.Instance.Add (this);
+		GridManagerX.Instance.Add (this);
 	}
 	~GridX()
 	{

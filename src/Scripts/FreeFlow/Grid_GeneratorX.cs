@@ -82,10 +82,10 @@ public class Grid_GeneratorX : PRIDALINSingleton<Grid_GeneratorX> {
 		Transform centerParent
 		) {
 		
-		PRIDALINSingleton<LevelDesignX>.Instance.Reset ();
+		LevelDesignX.Instance.Reset ();
 		if (GridParent) {
 			Object.Destroy(GridParent);
-			PRIDALINSingleton<GridManagerX>.Instance.Clear ();
+			GridManagerX.Instance.Clear ();
 			Resources.UnloadUnusedAssets ();
 			System.GC.Collect ();
 		}
@@ -119,7 +119,7 @@ public class Grid_GeneratorX : PRIDALINSingleton<Grid_GeneratorX> {
 
 				GridX grid = new GridX (x, y);
 				grid.GridCell = obj;
-				PRIDALINSingleton<GridManagerX>.Instance.Add (grid);
+				GridManagerX.Instance.Add (grid);
 				obj.SetActive(true);
 			}
 		}

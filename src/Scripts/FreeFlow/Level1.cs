@@ -19,19 +19,19 @@ public class Level1 : MonoBehaviour {
 
 	void StartX()
 	{
-		PRIDALINSingleton<Grid_GeneratorX>.Instance.Create (4, 4, 1.5f, transform);
+		Grid_GeneratorX.Instance.Create (4, 4, 1.5f, transform);
 		data1 = Flow_Data.Instance.Data[0];
-		PRIDALINSingleton<LevelDesignX>.Instance.SetBombPoint (0, 2, data1);
-		PRIDALINSingleton<LevelDesignX>.Instance.SetBombPoint1 (2, 2, data1);
-		PRIDALINSingleton<LevelDesignX>.Instance.SetBombPoint2 (1, 3, data1);
-		PRIDALINSingleton<LevelDesignX>.Instance.StartGame ();
+		LevelDesignX.Instance.SetBombPoint (0, 2, data1);
+		LevelDesignX.Instance.SetBombPoint1 (2, 2, data1);
+		LevelDesignX.Instance.SetBombPoint2 (1, 3, data1);
+		LevelDesignX.Instance.StartGame ();
 		totalTrainReached = 0;
 	}
 
 	public void ActiveObject()
 	{
-		PRIDALINSingleton<LevelDesignX>.Instance.SetTrainEntryPoint (2, 0, data1);
-		PRIDALINSingleton<LevelDesignX>.Instance.SetStarMidlePoint (0, 1, data1);
-		PRIDALINSingleton<LevelDesignX>.Instance.SetTrainExitPoint (3, 3, data1);
+		LevelDesignX.Instance.SetTrainEntryPoint (2, 0, data1);
+		LevelDesignX.Instance.SetStarMidlePoint (0, 1, data1);
+		LevelDesignX.Instance.SetTrainExitPoint (3, 3, data1);
 	}
 }

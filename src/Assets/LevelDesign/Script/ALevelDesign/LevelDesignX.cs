@@ -26,9 +26,9 @@ public class LevelDesignX : PRIDALINSingleton<LevelDesignX>
 		m_isStartActive = false;
 		m_isBombActive = false;
 		m_trainsDataInSessions.Clear();
-		base.StopCoroutine("CheckCollectStar");
-		base.StopCoroutine("CheckLevelComplete");
-		base.StopCoroutine("CheckBombFire");
+		StopCoroutine("CheckCollectStar");
+		StopCoroutine("CheckLevelComplete");
+		StopCoroutine("CheckBombFire");
 	}
 
 	public int totalTrains { get { return m_trainsDataInSessions.Count; } }
