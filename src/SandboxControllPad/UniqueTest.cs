@@ -11,9 +11,7 @@ public class UniqueTest : MonoBehaviour {
 	
 	void Start () {
 
-		UniqList = new int[len];
-
-		UniqList = UniqList = Unique.UniqeRandomArrayExpact(len, min, max, ExpactList);
+		UniqList = Unique.UniqeRandomArrayExpact(len, min, max, ExpactList);
 
 		for (int i = 0; i < len; i++)
 		{

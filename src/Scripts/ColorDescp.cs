@@ -29,10 +29,8 @@ public class ColorDescp : MonoBehaviour
 	}
     public void GenrateNext()
     {
-        UniqList = new int[len];
         UniqList = Unique.UniqeRandomArray(len, min,max);
 
-        MyRandomNos = new int[1];
         MyRandomNos = Unique.UniqeRandomArrayExpact(Mathf.Min(1, max - min - len), min, max, UniqList);
 
         for (int I = 0; I < len; I++)

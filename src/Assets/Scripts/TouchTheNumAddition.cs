@@ -155,7 +155,6 @@ public class TouchTheNumAddition : MonoBehaviour
 		length = 3 + DifficultyLevel;
 
 		RandAsLenSort = new int[length];
-		RandomNos = new int[length];
 		RandomNos = Unique.UniqeRandomArray (length, 1, 10);
 
 		Round++;

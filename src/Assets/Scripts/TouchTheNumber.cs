@@ -131,7 +131,6 @@ public class TouchTheNumber : MonoBehaviour
 		yield return new WaitForSeconds (0.1f);
 		length = 3 + DifficultyLevel;
 
-		RandomNos = new int[length];
 		RandomNos = Unique.UniqeRandomArray (length, 1, 10);
 
 		Round++;

@@ -335,7 +335,6 @@ public class FreeFlow_Data
 		lstNode.Parent = m_lastGrid;
 		
 		m_lastGrid.Next = lstNode;
-		m_lastGrid = null;
 		m_lastGrid = lstNode;
 		HideAllRoads ();
 		CreatePath();

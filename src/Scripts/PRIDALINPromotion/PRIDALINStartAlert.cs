@@ -164,8 +164,7 @@ namespace PRIDALIN.Promotion
             try
             {
                 Title.color = alertData.headerTextColor;
-                Color Temptxt = alertData.buttonTextColor;
-                Yes.color = No.color = Temptxt;
+                Yes.color = No.color = alertData.buttonTextColor;
                 TitleRenderer.sharedMaterial.color = alertData.headerColor;
                 ButtonRenderer.sharedMaterial.color = alertData.buttonColor;
                 MainBGRenderer.sharedMaterial.color = alertData.backGroundColor;
@@ -212,8 +211,7 @@ namespace PRIDALIN.Promotion
 
         public void SetText(TextMesh txtMesh, float TextMaxLength)
         {
-            TextMesh msg = txtMesh;
-            string StringValue = msg.text.ToString();
+            string StringValue = txtMesh.text;
             string[] values = StringValue.Split(' ');
             string Modifiedstr = string.Empty;
             for (int word = 0; word < values.Length; word++)
@@ -223,24 +221,24 @@ namespace PRIDALIN.Promotion
                 {
                     Modifiedstr = values[0];
                     StringValue = Modifiedstr;
-                    msg.text = StringValue;
+                    txtMesh.text = StringValue;
                 }
 
                 if (word > 0)
                 {
                     Modifiedstr = Modifiedstr + " " + s;
                     StringValue = Modifiedstr;
-                    msg.text = StringValue;
+                    txtMesh.text = StringValue;
                 }
 
 
-                float wscale = msg.GetComponent<Renderer>().bounds.size.x;
+                float wscale = txtMesh.GetComponent<Renderer>().bounds.size.x;
                 if (wscale > TextMaxLength)
                 {
                     Modifiedstr = Modifiedstr.Substring(0, Modifiedstr.Length - s.Length);
                     Modifiedstr = Modifiedstr + "\n" + s;
                     StringValue = Modifiedstr;
-                    msg.text = StringValue;
+                    txtMesh.text = StringValue;
                 }
             }
         }

@@ -144,8 +144,7 @@ public class ColorDeception : MonoBehaviour
 		
 		string[] gg = new string[]	{ "Red","Blue", "Green", "Yellow","Orange","Black","Purple","Pink" };
 		string g = "sdfds";
-		int[] Ran = new int[8];
-		Ran = Unique.UniqeRandomArray (8, 0, 8);
+		int[] Ran = Unique.UniqeRandomArray (8, 0, 8);
 		
 		for (int i = 0; i < gg.Length; i++)
 		{
@@ -169,9 +168,7 @@ public class ColorDeception : MonoBehaviour
 		
 		string g = "sdfds";
 		
-		int[] Ran = new int[8];
-		
-		Ran = Unique.UniqeRandomArray (8, 0, 8);
+		int[] Ran = Unique.UniqeRandomArray (8, 0, 8);
 		
 		for (int i = 0; i < gg.Length; i++)
 		{

@@ -110,7 +110,6 @@ public class FollowTheLDPlayArea : MonoBehaviour
 		InputX.enabled = false;
 		yield return new WaitForSeconds (.1f);
 		length = 3+DifficultyLevel;
-		RandomNos = new int[length];
 		RandomNos = Unique.UniqeRandomArray (length,1,10);
 		Round++;
 		if (Round == 10) {

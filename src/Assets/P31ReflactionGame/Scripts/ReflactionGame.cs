@@ -82,20 +82,15 @@ public class ReflactionGame : MonoBehaviour
 	{
 		GameLevelLoadSequance = new int[25];
 
-		int[] Part1 = new int[5];
-		Part1 =  Unique.UniqeRandomArray(5,1,6);
+		int[] Part1 =  Unique.UniqeRandomArray(5,1,6);
 
-		int[] Part2 = new int[5];
-		Part2 =  Unique.UniqeRandomArray(5,6,11);
+		int[] Part2 =  Unique.UniqeRandomArray(5,6,11);
 
-		int[] Part3 = new int[5];
-		Part3 =  Unique.UniqeRandomArray(5,11,16);
+		int[] Part3 =  Unique.UniqeRandomArray(5,11,16);
 
-		int[] Part4 = new int[5];
-		Part4 =  Unique.UniqeRandomArray(5,16,21);
+		int[] Part4 =  Unique.UniqeRandomArray(5,16,21);
 
-		int[] Part5 = new int[5];
-		Part5 =  Unique.UniqeRandomArray(5,21,26);
+		int[] Part5 =  Unique.UniqeRandomArray(5,21,26);
 
 		int Count = 0;
 		for (int i = 0; i < 5; i++) 
@@ -179,20 +174,19 @@ public class ReflactionGame : MonoBehaviour
 		LightButtonparent.SetActive (true);
 		Pos [StartPoint-1].gameObject.SetActive (false);
 		Light.transform.position = Pos [StartPoint - 1].position +new Vector3 (0, 0, -.5f);
-		int temp = StartPoint;
-		if (temp == 2 || temp == 3 || temp == 4) 
+		if (StartPoint == 2 || StartPoint == 3 || StartPoint == 4) 
 		{
 			Light.transform.localEulerAngles = new Vector3 (0, 0, 0);
 		} 
-		if (temp == 6 || temp == 11 || temp == 16) 
+		if (StartPoint == 6 || StartPoint == 11 || StartPoint == 16) 
 		{
 			Light.transform.localEulerAngles = new Vector3 (0, 0, 90);
 		}
-		if (temp == 21 || temp == 22 || temp == 23) 
+		if (StartPoint == 21 || StartPoint == 22 || StartPoint == 23) 
 		{
 			Light.transform.localEulerAngles = new Vector3 (0, 0, 180);
 		}
-		if (temp == 10 || temp == 15 || temp == 20) 
+		if (StartPoint == 10 || StartPoint == 15 || StartPoint == 20) 
 		{
 			Light.transform.localEulerAngles = new Vector3 (0, 0, 270);
 		}

@@ -161,8 +161,7 @@ namespace OBTATIA
 		
 		private Vector3 YNormalizeScale(Vector3 v)
 		{
-			float inv = v.y;
-			return new Vector3(v.x / inv, 1,1);
+			return new Vector3(v.x / v.y, 1,1);
 		}
 		
 		public static float AngleSigned(Vector3 v1, Vector3 v2)

@@ -27,7 +27,7 @@ namespace OBTATIA {
             {
                 if (_aspectRatio == 0)
                 {
-                    _aspectRatio = (float)Screen.width / (float)Screen.height;
+                    _aspectRatio = (float)Screen.width / Screen.height;
                 }
 
                 return _aspectRatio;

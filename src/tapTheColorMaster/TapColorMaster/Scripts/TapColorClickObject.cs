@@ -17,10 +17,9 @@ public class TapColorClickObject : MonoBehaviour {
 	void OnMouseDown () 
     {
         string boxname = gameObject.name;        
-        string newString = boxname;
-        int from = newString.IndexOf("(");
-        int to = newString.IndexOf(")") - from - 2;        
-        string result = newString.Substring(from + 1, to);
+        int from = boxname.IndexOf("(");
+        int to = boxname.IndexOf(")") - from - 2;        
+        string result = boxname.Substring(from + 1, to);
         string[] splitValues = result.Split(","[0]);
         float f1, f2, f3, f4;
         float.TryParse(splitValues[0], out f1);

@@ -126,8 +126,7 @@ namespace OBTATIA
 				float ration = UIX.aspectRatio / UIX.idealAspectRatio;
 				if(ration < 1)
 				{
-					Transform t1 = this.transform;
-					t1.localScale = t1.localScale * ration;
+					transform.localScale = transform.localScale * ration;
 				}
 			}	
 			if(DoRepositionAccordingToScreen)

@@ -202,7 +202,7 @@ namespace OBTATIA
 				bool mouseIsDown = InputX.GetMouseButtonDown(0);
 				if(!someListenerExistToMove && mouseIsDown)
 				{
-					Vector3 mousePos = (Vector3)InputX.mousePosition;
+					Vector3 mousePos = InputX.mousePosition;
 					if(!isInDragRect(mousePos))return ;
 					Ray ray = uiCamera.ScreenPointToRay(mousePos);
 					RaycastHit hit;
@@ -234,7 +234,7 @@ namespace OBTATIA
 			{
 				if(InputX.GetMouseButton(0))
 				{
-					Vector3 mousePos = (Vector3)InputX.mousePosition;
+					Vector3 mousePos = InputX.mousePosition;
 					if(!isInDragRect(mousePos))return ;
 					Vector3 dragSource = uiCamera.ScreenToWorldPoint(mousePos);
 					dragSource.z = LocalZPosition;

@@ -16,7 +16,6 @@ namespace PRIDALIN
 		{
 			Debug.Log("Insidce method");
 	
-			float aspectRatio = UIX.aspectRatio;
 			if(cam == null)
 			{
 				cam = Camera.main;
@@ -60,8 +59,7 @@ namespace PRIDALIN
 				float ration = UIX.aspectRatio / UIX.idealAspectRatio;
 				if(ration < 1)
 				{
-					Transform t1 = this.transform;
-					t1.localScale = initialScale * ration;
+					transform.localScale = initialScale * ration;
 				 }
 			}
 			Debug.Log("repos called for:"+gameObject.name);

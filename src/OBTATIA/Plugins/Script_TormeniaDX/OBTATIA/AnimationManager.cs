@@ -93,8 +93,7 @@ namespace obtatia
 		}
 		public Keyframe ToKeyFrame ()
 		{
-			Keyframe k = new Keyframe(time,value,inTangent,outTangent);
-			return k;
+			return new Keyframe(time,value,inTangent,outTangent);
 		}
 	}
 	public class xSerialization<T>
@@ -105,7 +104,7 @@ namespace obtatia
 			{
 				IFormatter formatter = new System.Runtime.Serialization.Formatters.Binary.BinaryFormatter();
 				// Write the serialized data to the memory stream
-				deSerializeMemoryStream.Write(data, 0, (int)data.Length);
+				deSerializeMemoryStream.Write(data, 0, data.Length);
 				deSerializeMemoryStream.Position =0;
 				formatter.Binder = new VersionDeserializationBinder();
 				T obj = (T) formatter.Deserialize(deSerializeMemoryStream);
