@@ -8,12 +8,12 @@ public static class VibrateDevice
 	
 	{	get 
 		{
-	 		int prowarImseditor = 0;
+	 		int savedVibrate = 0;
 			if(PlayerPrefs.HasKey("Vibrate"))
 			{
 				Debug.Log("_isVibrate"+_isVibrate);
-				prowarImseditor = PlayerPrefs.GetInt("Vibrate");
-				if(prowarImseditor == 0)
+				savedVibrate = PlayerPrefs.GetInt("Vibrate");
+				if(savedVibrate == 0)
 				{
 					_isVibrate = false;
 				}

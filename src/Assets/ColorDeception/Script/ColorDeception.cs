@@ -142,48 +142,48 @@ public class ColorDeception : MonoBehaviour
 	public string GetDiffname (string S1, string S2)
 	{
 		
-		string[] gg = new string[]	{ "Red","Blue", "Green", "Yellow","Orange","Black","Purple","Pink" };
-		string g = "sdfds";
+		string[] colorNames = new string[]	{ "Red","Blue", "Green", "Yellow","Orange","Black","Purple","Pink" };
+		string diffName = "sdfds";
 		int[] Ran = Unique.UniqeRandomArray (8, 0, 8);
 		
-		for (int i = 0; i < gg.Length; i++)
+		for (int i = 0; i < colorNames.Length; i++)
 		{
-			if (S1 == gg [Ran [i]] || S2 == gg [Ran [i]])
+			if (S1 == colorNames [Ran [i]] || S2 == colorNames [Ran [i]])
 			{
 			} 
 			else
 			{
-				g = gg [Ran [i]];
+				diffName = colorNames [Ran [i]];
 				break;
 			}
 		}
-		return g.TranslateIfAvailable ();
+		return diffName.TranslateIfAvailable ();
 
 	}
 
 	public string GetDiffnameX (string S1, string S2,string S3)
 	{
 		
-		string[] gg = new string[]	{ "Red","Blue", "Green", "Yellow","Orange","Black","Purple","Pink" };
+		string[] colorNames = new string[]	{ "Red","Blue", "Green", "Yellow","Orange","Black","Purple","Pink" };
 		
-		string g = "sdfds";
+		string diffName = "sdfds";
 		
 		int[] Ran = Unique.UniqeRandomArray (8, 0, 8);
 		
-		for (int i = 0; i < gg.Length; i++)
+		for (int i = 0; i < colorNames.Length; i++)
 		{
-			if (S1 == gg [Ran [i]] || S2 == gg [Ran [i]] || S3 == gg [Ran [i]])
+			if (S1 == colorNames [Ran [i]] || S2 == colorNames [Ran [i]] || S3 == colorNames [Ran [i]])
 			{
 			} 
 			else
 			{
-				g = gg [Ran [i]];
+				diffName = colorNames [Ran [i]];
 				break;
 			}
 		}
 		
 		
-		return g.TranslateIfAvailable ();
+		return diffName.TranslateIfAvailable ();
 	}
 
 	public void ScaleOut()

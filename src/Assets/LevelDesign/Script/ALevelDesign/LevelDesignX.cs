@@ -17,7 +17,7 @@ public class LevelDesignX : PRIDALINSingleton<LevelDesignX>
 	private bool m_isGameActive;
 	private bool m_isStartActive;
 	private bool m_isBombActive;
-	FreeFlow_Data data123;
+	FreeFlow_Data data;
 
 	#region public methods
 	public void Reset()

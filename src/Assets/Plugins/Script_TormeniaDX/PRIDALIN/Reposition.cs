@@ -29,7 +29,7 @@ namespace PRIDALIN
 			Debug.Log("disp:"+disp.x);
 			return sr+disp;
 		}
-		void CodingofViewScale()
+		void OnViewScaleChange()
 		{
 			Debug.Log("View Scale Change");
 			CallScaling();
@@ -38,13 +38,13 @@ namespace PRIDALIN
 		{
 			CallScaling();
 			Debug.Log("Adding..."+gameObject.name);
-			PRIDALINAdmanager.Instance.onShrinkView+=CodingofViewScale;
-			PRIDALINAdmanager.Instance.onFullview+=CodingofViewScale;
+			PRIDALINAdmanager.Instance.onShrinkView+=OnViewScaleChange;
+			PRIDALINAdmanager.Instance.onFullview+=OnViewScaleChange;
 		}
 		void OnDisable()
 		{
-			PRIDALINAdmanager.Instance.onShrinkView-=CodingofViewScale;
-			PRIDALINAdmanager.Instance.onFullview-=CodingofViewScale;
+			PRIDALINAdmanager.Instance.onShrinkView-=OnViewScaleChange;
+			PRIDALINAdmanager.Instance.onFullview-=OnViewScaleChange;
 		}
 		
 		void Awake()

@@ -159,9 +159,9 @@ public class GenerateEquation : MonoBehaviour
 
         for (int i = 0; i < answerButtons.Length; i++)
         {
-            Color un = Color.white;
-            un.a = 1.0f;
-            answerButtons[i].GetChild(0).GetComponent<Renderer>().material.color = un;
+            Color tempColor = Color.white;
+            tempColor.a = 1.0f;
+            answerButtons[i].GetChild(0).GetComponent<Renderer>().material.color = tempColor;
         }
 
         equations[0].SetActive(false);
