@@ -114,8 +114,8 @@ public class Grid_GeneratorX : PRIDALINSingleton<Grid_GeneratorX> {
 				}
 
 				obj.name = "Grid (" + x + "," + y + ")";
-				obj.transform.localPosition = new Vector3 (x, y, 0) * (size-0.3f);
-				obj.transform.localScale = Vector3.one * (size-0.3f);
+				obj.transform.localPosition = new Vector3 (x, y, 0) * m_SizeOfCell;
+				obj.transform.localScale = Vector3.one * m_SizeOfCell;
 
 				GridX grid = new GridX (x, y);
 				grid.GridCell = obj;

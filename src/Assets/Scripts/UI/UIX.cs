@@ -12,7 +12,7 @@ namespace OBTATIA {
             get
             {
 				if (_oriantation == 1)
-					return 1.3333334f;
+					return 4f / 3f;
 				else if (_oriantation == 0)
 					return 0.75f;
 
