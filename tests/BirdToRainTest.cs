@@ -3,7 +3,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// G8 to G12 as the player plays them: Play, one right and one wrong answer read from the board, the time running out
+// Bird watching, Colour of deception, Tap the colour, Flick master and Rain fall as the player plays them: Play, one right and one wrong answer read from the board, the time running out
 public class BirdToRainTest
 {
 	static TextMesh T(string name)

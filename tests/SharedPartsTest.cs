@@ -7,7 +7,7 @@ using PRIDALIN.Promotion;
 using obtatia;
 using Xunit;
 
-// The shared parts (jobs S1 to S10) as a scene joins them
+// The shared parts as a scene joins them
 public class SharedPartsTest
 {
 	// What a button's method got
@@ -33,7 +33,7 @@ public class SharedPartsTest
 	}
 
 	[Fact]
-	public void S1_SoundAndSettings()
+	public void SoundAndSettings()
 	{
 		AudioSource bg = Music(), click = Scene.Sound.Button_AudioSource;
 		SettingManager sm = Scene.Add<SettingManager>(Scene.Obj("Settings"));
@@ -106,7 +106,7 @@ public class SharedPartsTest
 	}
 
 	[Fact]
-	public void S2_Vibration()
+	public void Vibration()
 	{
 		OperationManger game = Scene.Operations();
 		GameObject sw = Scene.Quad("Vibrate", null, 2, 4);
@@ -134,7 +134,7 @@ public class SharedPartsTest
 	}
 
 	[Fact]
-	public void S3_Buttons()
+	public void Buttons()
 	{
 		Scene.New();
 		Receiver r = Scene.Add<Receiver>(Scene.Obj("Receiver"));
@@ -185,7 +185,7 @@ public class SharedPartsTest
 	}
 
 	[Fact]
-	public void S4_Drag()
+	public void Drag()
 	{
 		Scene.New();
 		MyDragTest d = Scene.Add<MyDragTest>(Scene.Obj("MyDragTest"));
@@ -230,7 +230,7 @@ public class SharedPartsTest
 	}
 
 	[Fact]
-	public void S5_PinchAndRotate()
+	public void PinchAndRotate()
 	{
 		Scene.New();
 		Transform map = Scene.Quad("Map", null, 0, -2).transform;
@@ -265,7 +265,7 @@ public class SharedPartsTest
 	}
 
 	[Fact]
-	public void S6_ScreenFitting()
+	public void ScreenFitting()
 	{
 		Scene.New();
 		Assert.Equal(720f / 1280, UIX.aspectRatio);
@@ -296,7 +296,7 @@ public class SharedPartsTest
 	}
 
 	[Fact]
-	public void S7_CurveSaving()
+	public void CurveSaving()
 	{
 		AnimationCurve c = new AnimationCurve(new Keyframe(0, 0, 0, 2), new Keyframe(0.5f, 1, 1, -1), new Keyframe(1, 0.25f));
 		c.preWrapMode = WrapMode.PingPong;
@@ -313,7 +313,7 @@ public class SharedPartsTest
 	}
 
 	[Fact]
-	public void S8_UniqueNumbers()
+	public void UniqueNumbers()
 	{
 		Scene.New();
 		ColorDescp colors = Scene.Add<ColorDescp>(Scene.Obj("ColorDescp"));
@@ -347,7 +347,7 @@ public class SharedPartsTest
 	}
 
 	[Fact]
-	public void S9_Promotion()
+	public void Promotion()
 	{
 		Web(false);
 		Assert.Equal(0, Application.loadedLevel);
@@ -408,7 +408,7 @@ public class SharedPartsTest
 	}
 
 	[Fact]
-	public void S10_SmallHelpers()
+	public void SmallHelpers()
 	{
 		Scene.New();
 		ViewManager.initialized = false;

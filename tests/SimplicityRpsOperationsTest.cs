@@ -2,7 +2,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// G5 Simplicity and G6 Reverse RPS, each played through its own scene
+// Simplicity and Reverse RPS, each played through its own scene
 public class SimplicityRpsTest
 {
 	// An answer button: collider and script, child 0 its picture, then its text
@@ -114,7 +114,7 @@ public class SimplicityRpsTest
 	}
 }
 
-// G7 Operations' complete screen: Next and Escape ask for the level one up and one down; Replay
+// Operations' complete screen: Next and Escape ask for the level one up and one down; Replay
 public class OperationsCompleteTest
 {
 	[Fact]

@@ -4,7 +4,7 @@ using Newtonsoft.Json;
 using UnityEngine;
 using Xunit;
 
-// G13 to G17: Follow the leader, Touch the number, Touch the number +, Addition addiction, Reflection
+// Follow the leader, Touch the number, Touch the number +, Addition addiction and Reflection
 public class TilesAndMirrorsTest
 {
 	// The frame these games share: help screen with Play, score board with timer and scores, play area

@@ -3,8 +3,8 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// G1 to G4 played through their scenes: Matching, Concentration, Higher or lower, Addition link
-public class GamesG1toG4Test
+// Matching, Concentration, Higher or lower and Addition link played through their scenes
+public class MatchingToAdditionLinkTest
 {
 	static void Play()
 	{
@@ -12,7 +12,7 @@ public class GamesG1toG4Test
 		Host.Run(1.5f);
 	}
 
-	// G1: six tiles (CheckNoPair) with their digit or letter as a child text
+	// Matching: six tiles (CheckNoPair) with their digit or letter as a child text
 	public static MatchingManager Matching()
 	{
 		Scene.New();
@@ -65,7 +65,7 @@ public class GamesG1toG4Test
 		Scene.Over("matching");
 	}
 
-	// G2: the Memorize button holding concentrationManger, six cards (CheckShape) on their own materials, four shapes "0" to "3"
+	// Concentration: the Memorize button holding concentrationManger, six cards (CheckShape) on their own materials, four shapes "0" to "3"
 	public static concentrationManger Concentration()
 	{
 		Scene.New();
@@ -122,7 +122,7 @@ public class GamesG1toG4Test
 		Scene.Over("concerntration");
 	}
 
-	// G3: CheckUpDown on the swipe area's collider; two numbers (a back picture and a text) in the play area
+	// Higher or lower: CheckUpDown on the swipe area's collider; two numbers (a back picture and a text) in the play area
 	public static CheckUpDown HigherOrLower()
 	{
 		Scene.New();
@@ -184,7 +184,7 @@ public class GamesG1toG4Test
 		Scene.Over("high or low");
 	}
 
-	// G4: SwipeOnDigit; a 5x5 grid of quads "0" to "24" (IndexManger) with their digits, three targets under "Nos"
+	// Addition link: SwipeOnDigit; a 5x5 grid of quads "0" to "24" (IndexManger) with their digits, three targets under "Nos"
 	public static SwipeOnDigit AdditionLink()
 	{
 		Scene.New();
